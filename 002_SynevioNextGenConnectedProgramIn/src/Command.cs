@@ -188,6 +188,11 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects
         /// <summary>
         /// Sets event messages.
         /// </summary>
-        SetEventMessages = 0x25
+        SetEventMessages = 0x25,
+
+        /// <summary>
+        /// Acknowledge: the panel's reply packet type ('R') that every reply carries at byte 1.
+        /// </summary>
+        ACK = 0x52
     }
 }

@@ -228,6 +228,49 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects
         {
             ClientServerConnection.Instance.UpdateObject(this.ObjectKey, prop, args);
         }
+
+        /// <summary>
+        /// Names this panel's areas from an area text reply: the reply's sequence number leads,
+        /// through the queue's state pair, to the first area asked for, and each text names the
+        /// next area. Empty texts and areas not stored are skipped.
+        /// </summary>
+        public void UpdateAreaFromPacket(byte sequence, List<string> areaTexts)
+        {
+            UpdateNamesFromTexts(typeof(SynevioArea), "AreaNumber", sequence, areaTexts);
+        }
+
+        /// <summary>
+        /// Names this panel's zones from a zone text reply, as UpdateAreaFromPacket does for areas.
+        /// </summary>
+        public void UpdateZoneText(byte sequence, List<string> zoneTexts)
+        {
+            UpdateNamesFromTexts(typeof(SynevioZone), "ZoneNumber", sequence, zoneTexts);
+        }
+
+        private void UpdateNamesFromTexts(Type objectType, string numberProperty, byte sequence, List<string> texts)
+        {
+            var queue = _controller == null ? null : _controller.Queue;
+            var first = queue == null ? -1 : queue.GetStatePairValue(sequence);
+            if (first == -1)
+            {
+                Utils.Logger.Instance.Log(string.Format("{0} text for sequence {1} has no request", objectType.Name, sequence), Name);
+                return;
+            }
+            queue.RemoveStatePair(sequence);
+
+            for (var i = 0; i < texts.Count; i++)
+            {
+                if (string.IsNullOrEmpty(texts[i]))
+                    continue;
+
+                var found = ClientServerConnection.Instance.FindCollection(objectType,
+                    "PanelID = ? and " + numberProperty + " = ?", new object[] { ObjectID, first + i }) as DataServiceCollection;
+                if (found == null || found.Count == 0)
+                    continue;
+
+                ClientServerConnection.Instance.UpdateObject(((DataServiceObject)found[0]).ObjectKey, new[] { "Name" }, new object[] { texts[i] });
+            }
+        }
 #endregion
 
         #region Persistent properties

@@ -355,6 +355,29 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects
         }
         #endregion
 
+        #region Enum:ZoneState
+
+        /// <summary>
+        /// The zone's monitor states under the names the zone client component picks its images by;
+        /// each member has the value of the SynevioZoneMonitorState it stands for: states not read
+        /// yet show offline, a disabled zone disarmed, an alarm as active (the image tamper shares),
+        /// a secure (inactive) zone armed and a supervision state as failed to communicate.
+        /// </summary>
+        public enum ZoneState
+        {
+            Offline = (int)SynevioZoneMonitorState.Unknown,
+            Disarmed = (int)SynevioZoneMonitorState.Disabled,
+            Tamper = (int)SynevioZoneMonitorState.Alarm,
+            Bypassed = (int)SynevioZoneMonitorState.Bypass,
+            Active = (int)SynevioZoneMonitorState.Active,
+            Armed = (int)SynevioZoneMonitorState.Inactive,
+            FailedToCommuncate = (int)SynevioZoneMonitorState.Supervision,
+            Open = (int)SynevioZoneMonitorState.Open,
+            Closed = (int)SynevioZoneMonitorState.Closed
+        }
+
+        #endregion
+
         #region Property:HardwareState
         /// <summary>
         /// The state the hardware is in (Active or Inactive)

@@ -46,6 +46,8 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
 
             ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(PanelEventArgs),
                 new[] { typeof(SynevioPanel).FullName }, HandlePanelCommand, NotificationReturn.OnSuccess);
+            ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(KeypadEventArgs),
+                new[] { typeof(SynevioPanel).FullName }, HandleKeypadCommand, NotificationReturn.OnSuccess);
             ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(AreaEventArgs),
                 new[] { typeof(SynevioArea).FullName }, HandleAreaCommand, NotificationReturn.OnSuccess);
             ClientServerConnection.Instance.RegisterTypeClientCallback(typeof(ZoneEventArgs),
@@ -208,16 +210,16 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
 
                 switch (e.Action)
                 {
-                    case SynevioPanelActions.SET_TIME:
+                    case SynevioPanelActions.SendDateTime:
                         packet = TcSync.SetDateTime(TcSync.GetDateTimeNow());
                         break;
-                    case SynevioPanelActions.SYNCHRONIZE:
+                    case SynevioPanelActions.Sync:
                         ctrl.Synchronize();
                         break;
-                    case SynevioPanelActions.GENERATE_AREA_STATES:
+                    case SynevioPanelActions.GetAreaStates:
                         ctrl.GenerateAreaStatePackets();
                         break;
-                    case SynevioPanelActions.GENERATE_ZONE_STATES:
+                    case SynevioPanelActions.GetZoneStates:
                         ctrl.GenerateZoneStatePackets();
                         break;
                 }
@@ -233,6 +235,25 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
             {
                 Logger.Instance.Log("HandlePanelCommand - " + ex.Message, "Server ObjectProcessor");
             }
+        }
+
+        void HandleKeypadCommand(object sender, EventArgs eventArgs)
+        {
+            SynevioPanel panel = sender as SynevioPanel;
+            KeypadEventArgs e = eventArgs as KeypadEventArgs;
+            if (panel == null || e == null)
+            {
+                Logger.Instance.Log("HandleKeypadCommand - Panel object or EventArgs were NULL", "Server ObjectProcessor");
+                return;
+            }
+            var ctrl = TcControllers.FirstOrDefault(ctrl1 => ctrl1.SynevioPanel.ObjectID == panel.ObjectID);
+            if (ctrl == null)
+            {
+                Logger.Instance.Log("HandleKeypadCommand - Controller not found", "Server ObjectProcessor");
+                return;
+            }
+            Logger.Instance.Log("HandleKeypadCommand - " + panel.Name + " key " + e.Key, "Server ObjectProcessor");
+            ctrl.AddQueuePacket(TcCommands.SendKeyPress((byte)e.Key));
         }
 
         void HandleLoggingCommand(object sender, EventArgs eventArgs)
@@ -306,22 +327,22 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
 
                 switch (e.Action)
                 {
-                    case SynevioAreaActions.ARM:
+                    case SynevioAreaActions.Arm:
                         packet = TcCommands.ArmArea(0, areaNumber);
                         new Thread(new DelayedPacket(ctrl, TcSync.GetAreaFlags(0, 24), area.ExitDelay + 5).Start).Start();
                         break;
-                    case SynevioAreaActions.DISARM:
+                    case SynevioAreaActions.Disarm:
                         packet = TcCommands.DisarmArea(areaNumber);
                         new Thread(new DelayedPacket(ctrl, TcSync.GetAreaFlags(0, 24), 5).Start).Start();
                         break;
-                    case SynevioAreaActions.RESET:
+                    case SynevioAreaActions.Reset:
                         packet = TcCommands.ResetArea(areaNumber);
                         new Thread(new DelayedPacket(ctrl, TcSync.GetAreaFlags(0, 24), 5).Start).Start();
                         break;
-                    case SynevioAreaActions.TOTALARM:
+                    case SynevioAreaActions.PartArm:
                         packet = TcCommands.ArmArea(0, areaNumber);
                         break;
-                    case SynevioAreaActions.GET_AREA_DETAILS:
+                    case SynevioAreaActions.GetDetails:
                         packet = TcSync.GetAreaDetails((byte) area.AreaNumber);
                         break;
                     default:
@@ -362,15 +383,15 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
 
                 switch (e.Action)
                 {
-                    case SynevioZoneActions.NONE:
+                    case SynevioZoneActions.None:
                         break;
-                    case SynevioZoneActions.ISOLATE:
+                    case SynevioZoneActions.Omit:
                         packet = TcCommands.OmitZone(zone.ZoneNumber);
                         break;
-                    case SynevioZoneActions.FULLFUNCTION:
+                    case SynevioZoneActions.UnOmit:
                         packet = TcCommands.UnOmitZone(zone.ZoneNumber);
                         break;
-                    case SynevioZoneActions.GET_ZONE_DETAILS:
+                    case SynevioZoneActions.GetDetails:
                         packet = TcSync.GetZoneDetails(zone.ZoneNumber, ctrl.SynevioPanel.PanelType);
                         break;
                     default:
@@ -545,6 +566,8 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
 
                 ClientServerConnection.Instance.UnregisterClientCallback(typeof(PanelEventArgs),
                     HandlePanelCommand);
+                ClientServerConnection.Instance.UnregisterClientCallback(typeof(KeypadEventArgs),
+                    HandleKeypadCommand);
                 ClientServerConnection.Instance.UnregisterClientCallback(typeof(AreaEventArgs),
                     HandleAreaCommand);
                 ClientServerConnection.Instance.UnregisterClientCallback(typeof(ZoneEventArgs),

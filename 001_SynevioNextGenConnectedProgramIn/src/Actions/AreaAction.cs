@@ -21,7 +21,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client.Actions
         /// <summary>
         /// Default action object, kept until the host supplies another through ActionObject.
         /// </summary>
-        private EliteAreaServerAction _action = new EliteAreaServerAction(SynevioAreaActions.ArmArea);
+        private EliteAreaServerAction _action = new EliteAreaServerAction(SynevioAreaActions.Arm);
         private string _details = string.Empty;
 
         /// <summary>
@@ -77,13 +77,13 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client.Actions
                     // unless the user changes it.
                     switch (_action.Action)
                     {
-                        case SynevioAreaActions.ArmArea:
+                        case SynevioAreaActions.Arm:
                             _areaActionEditControl.rbAreaArm.Checked = true;
                             break;
-                        case SynevioAreaActions.DisarmArea:
+                        case SynevioAreaActions.Disarm:
                             _areaActionEditControl.rbAreaDisarm.Checked = true;
                             break;
-                        case SynevioAreaActions.ResetArea:
+                        case SynevioAreaActions.Reset:
                             _areaActionEditControl.rbAreaReset.Checked = true;
                             break;
                         default:

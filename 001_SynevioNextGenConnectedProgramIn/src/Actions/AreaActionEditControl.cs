@@ -96,8 +96,8 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client.Actions
                 if (rbAreaDisarm.Checked)
                     return SynevioAreaActions.Disarm;
                 if (rbAreaReset.Checked)
-                    return SynevioAreaActions.ResetAlarms;
-                return SynevioAreaActions.Unknown;
+                    return SynevioAreaActions.Reset;
+                return SynevioAreaActions.None;
             }
         }
     }

@@ -89,7 +89,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client.Actions
             {
                 // Always returns Test, because nothing on this form lets the user choose the
                 // action.
-                return SynevioPanelActions.Test;
+                return SynevioPanelActions.SendDateTime;
             }
         }
     }

@@ -67,7 +67,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client.Executors
                         {
                             // The request names the area by its panel ID and object ID together
                             // with the DisarmArea action.
-                            AreaEventArgs eventArgs = new AreaEventArgs(typeof(SynevioArea), area.PanelID, area.ObjectID, SynevioAreaActions.DisarmArea);
+                            AreaEventArgs eventArgs = new AreaEventArgs(typeof(SynevioArea), area.PanelID, area.ObjectID, SynevioAreaActions.Disarm);
                             ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", area, eventArgs, true);
                         }
                     }

@@ -88,7 +88,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client.Executors
 
                         if (area != null)
                         {
-                            AreaEventArgs eventArgs = new AreaEventArgs(typeof(SynevioArea), area.PanelID, area.ObjectID, SynevioAreaActions.ArmArea);
+                            AreaEventArgs eventArgs = new AreaEventArgs(typeof(SynevioArea), area.PanelID, area.ObjectID, SynevioAreaActions.Arm);
                             // The request carries the area plus event args holding its panel ID,
                             // object ID and the ArmArea action; the last argument is always true.
                             ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", new object[] { area, eventArgs, true });

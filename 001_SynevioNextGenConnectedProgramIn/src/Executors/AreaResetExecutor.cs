@@ -88,7 +88,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client.Executors
                         {
                             // Only the action value differs from the arm command; panel ID and
                             // object ID come from the resolved area.
-                            AreaEventArgs eventArgs = new AreaEventArgs(typeof(SynevioArea), area.PanelID, area.ObjectID, SynevioAreaActions.ResetArea);
+                            AreaEventArgs eventArgs = new AreaEventArgs(typeof(SynevioArea), area.PanelID, area.ObjectID, SynevioAreaActions.Reset);
                             ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", new object[] { area, eventArgs, true });
                         }
                     }

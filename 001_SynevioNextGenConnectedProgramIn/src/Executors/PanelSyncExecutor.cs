@@ -65,7 +65,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client.Executors
                         {
                             // The menu shows Synchronize, but the action sent is ManualSync,
                             // addressed by the panel's ObjectID only.
-                            PanelEventArgs eventArgs = new PanelEventArgs(typeof(SynevioPanel), panel.ObjectID, SynevioPanelActions.ManualSync);
+                            PanelEventArgs eventArgs = new PanelEventArgs(typeof(SynevioPanel), panel.ObjectID, SynevioPanelActions.Sync);
                             ClientServerConnection.Instance.ServiceRequest(typeof(IClientInterfaceEngine).FullName, "Notify", panel, eventArgs, true);
                         }
                     }

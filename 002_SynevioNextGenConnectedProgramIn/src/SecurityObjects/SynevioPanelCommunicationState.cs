@@ -36,6 +36,42 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.SecurityObjects
         /// Synchronizing state.
         /// </summary>
         [EnumMember]
-        Synchronizing = 5
+        Synchronizing = 5,
+
+        /// <summary>
+        /// Not communicating: no exchange with the panel has started.
+        /// </summary>
+        [EnumMember]
+        NotCommunicating = 6,
+
+        /// <summary>
+        /// Trying to reach the panel.
+        /// </summary>
+        [EnumMember]
+        Trying = 7,
+
+        /// <summary>
+        /// Communicating while the panel reports an alarm condition.
+        /// </summary>
+        [EnumMember]
+        AlarmCondition = 8,
+
+        /// <summary>
+        /// No readers connected.
+        /// </summary>
+        [EnumMember]
+        NoReadersConnected = 9,
+
+        /// <summary>
+        /// Communicating, the panel is busy.
+        /// </summary>
+        [EnumMember]
+        Busy = 10,
+
+        /// <summary>
+        /// The panel is disabled, so no communication is kept.
+        /// </summary>
+        [EnumMember]
+        Disabled = 11
     }
 }

@@ -3,6 +3,7 @@ using Synevio.NextGenConnectedProgram.Intrusion.Objects.Controllers;
 using Synevio.NextGenConnectedProgram.Intrusion.Objects.SecurityObjects;
 using Synevio.NextGenConnectedProgram.Intrusion.Objects.Utils;
 using Synevio.NextGenConnectedProgram.Intrusion.Server;
+using SoftwareHouse.CrossFire.Common.ClientInterfaceLayer;
 
 namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol.PacketProcessors
 {

@@ -11,12 +11,12 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol.PacketProce
 
             switch (responseType)
             {
-                case (byte)Enums.TcPacketResponseType.Message:
+                case (byte)PacketType.Unsolicited:
                     {
                         return GetMessageProcessor(controller, packetBytes);
                     }
 
-                case (byte)Enums.TcPacketResponseType.Response:
+                case (byte)PacketType.Response:
                     {
                         return GetResponseProcessor(controller, packetBytes);
                     }
@@ -36,64 +36,64 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol.PacketProce
             var responseCode = packetBytes[4];
             switch (responseCode)
             {
-                case (int)Enums.TcPacketCommand.SetDateTime:
+                case (int)Command.SetDateTime:
                     {
                         return new SetDateTimePacketProcessor(controller, packetBytes);
                     }
-                case (int)Enums.TcPacketCommand.GetProtocolVersion:
+                case (int)Command.GetProtocolVersion:
                     {
                         return new GetProtocolVersionPacketProcessor(controller, packetBytes);
                     }
-                case (int)Enums.TcPacketCommand.GetPanelIdentification:
+                case (int)Command.GetPanelIdentification:
                     {
                         return new GetPanelIdentificationPacketProcessor(controller, packetBytes);
                     }
-                case (int)Enums.TcPacketCommand.GetSystemPower:
+                case (int)Command.GetSystemPower:
                     {
                         return new GetSystemPowerPacketProcessor(controller, packetBytes);
                     }
-                case (int)Enums.TcPacketCommand.Login:
+                case (int)Command.Logon:
                     {
                         return new NullPacketProcessor(controller, packetBytes);
                     }
-                case (int)Enums.TcPacketCommand.GetDateTime:
+                case (int)Command.GetDateTime:
                     {
                         return new GetDateTimePacketProcessor(controller, packetBytes);
                     }
-                case (int)Enums.TcPacketCommand.GetZoneText:
+                case (int)Command.GetZoneText:
                     {
                         return new GetZoneTextPacketProcessor(controller, packetBytes);
                     }
-                case (int)Enums.TcPacketCommand.GetAreaText:
+                case (int)Command.GetAreaText:
                     {
                         return new GetAreaTextPacketProcessor(controller, packetBytes);
                     }
-                case (int)Enums.TcPacketCommand.GetLogPointer:
+                case (int)Command.GetLogPointer:
                     {
                         return new GetLogPointerPacketProcessor(controller, packetBytes);
                     }
-                case (int)Enums.TcPacketCommand.GetLogEventFully://Get full log command should not be used, but we keep it in anyway.
+                case (int)Command.GetRawLogEvent://Get full log command should not be used, but we keep it in anyway.
                     {
                         return new GetRawLogEventPacketProcessor(controller, packetBytes);
                     }
-                case (int)Enums.TcPacketCommand.GetLogEventLoop:
+                case (int)Command.GetTextLogEvent:
                     {
                         return new GetTextLogEventPacketProcessor(controller, packetBytes);
                     }
-                case (int)Enums.TcPacketCommand.GetZoneDetails:
+                case (int)Command.GetZoneDetails:
                     {
                         return new GetZoneDetailsPacketProcessor(controller, packetBytes);
                     }
-                case (int)Enums.TcPacketCommand.GetZoneStates:
+                case (int)Command.GetZoneState:
                     {
                         return new GetZoneStatePacketProcessor(controller, packetBytes);
                     }
-                case (int)Enums.TcPacketCommand.GetAreaDetails:
+                case (int)Command.GetAreaDetails:
                     {
                         return new GetAreaDetailsPacketProcessor(controller, packetBytes);
                     }
 
-                case (int)Enums.TcPacketCommand.GetAreaFlags:
+                case (int)Command.GetAreaFlags:
                     {
                         return new GetAreaFlagsPacketProcessor(controller, packetBytes);
                     }
@@ -111,27 +111,27 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol.PacketProce
 
             switch (subType)
             {
-                case (byte)Enums.TcPacketMessageType.Debug:
+                case (byte)Message.Debug:
                     {
                         return new MessageDebugProcessor(controller, packetBytes);
                     }
-                case (byte)Enums.TcPacketMessageType.Zone:
+                case (byte)Message.ZoneEvent:
                     {
                         return new MessageZoneProcessor(controller, packetBytes);
                     }
-                case (byte)Enums.TcPacketMessageType.Area:
+                case (byte)Message.AreaEvent:
                     {
                         return new MessageAreaProcessor(controller, packetBytes);
                     }
-                case (byte)Enums.TcPacketMessageType.Output:
+                case (byte)Message.OutputEvent:
                     {
                         return new MessageOutputProcessor(controller, packetBytes);
                     }
-                case (byte)Enums.TcPacketMessageType.User:
+                case (byte)Message.UserEvent:
                     {
                         return new MessageUserProcessor(controller, packetBytes);
                     }
-                case (byte)Enums.TcPacketMessageType.LogEvent:
+                case (byte)Message.LogEvent:
                     {
                         return new MessageLogEventProcessor(controller, packetBytes);
 

@@ -36,8 +36,8 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol.PacketProce
                 }
 
                 existingZone.AlarmState = zoneState.HasFlag(SynevioZoneHardwareState.Alarmed)
-                    ? SynevioZoneAlarmState.Alarmed
-                    : SynevioZoneAlarmState.Alert;
+                    ? SynevioZoneAlarmState.Alarm
+                    : SynevioZoneAlarmState.Normal;
 
                 if (zoneState.HasFlag(SynevioZoneHardwareState.Masked))
                 {
