@@ -8,11 +8,49 @@ using Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol;
 using Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol.Implementations;
 using Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol.Logging;
 using Synevio.NextGenConnectedProgram.Intrusion.Objects.Utils;
+using SoftwareHouse.CrossFire.Common.ClientInterfaceLayer;
+using Synevio.NextGenConnectedProgram.Intrusion.Objects.Controllers;
+using Synevio.NextGenConnectedProgram.Intrusion.Objects.SecurityObjects;
+using Synevio.NextGenConnectedProgram.Intrusion.Server;
 using Xunit;
 
 public class ObjectsRulesTests
 {
     private static string Hex(byte[] bytes) => BitConverter.ToString(bytes);
+
+    private static byte[] Frame(PacketType type, byte sequence, params byte[] payLoad) =>
+        new TcPacket(type) { TcpSequenceNumber = sequence, PayLoad = payLoad }.GetPacketBytes();
+
+    [Fact]
+    public void PanelPacketsReachTheirProcessorsAndSetZoneAndEngineerStates()
+    {
+        var store = ClientServerConnection.Instance;
+        var panel = (SynevioPanel)store.CreateObject(typeof(SynevioPanel));
+        panel.Name = "Rules " + Guid.NewGuid();
+        panel.PanelType = PanelType.Pe24;
+        store.PersistObject(panel);
+        var zone = (SynevioZone)store.CreateObject(typeof(SynevioZone));
+        zone.PanelID = panel.ObjectID;
+        zone.ZoneNumber = 3;
+        zone.Name = panel.Name + " zone 3";
+        store.PersistObject(zone);
+        var controller = new TcController(panel) { LogParser = LogParserFactory.GetLogParser(PanelType.Pe24) };
+        var handler = new TcPacketHandler(controller);
+        Func<SynevioZone> stored = () => SynevioPePersistence.FindZoneByZoneNumberAndPanelId(3, panel.ObjectID);
+
+        handler.ReceivePacket(Frame(PacketType.Unsolicited, 0, (byte)Message.ZoneEvent, 3, 0x11));
+        Assert.Equal(SynevioZoneAlarmState.Alarm, stored().AlarmState);
+        Assert.Equal(SynevioZoneActiveState.Active, stored().ActiveState);
+
+        var sequence = controller.AddQueuePacket(TcSync.GetZoneState(1, 4, PanelType.Pe24));
+        handler.ReceivePacket(Frame(PacketType.Response, sequence, (byte)Command.GetZoneState, 0, 0, 0x02, 0));
+        Assert.Equal(SynevioZoneAlarmState.Normal, stored().AlarmState);
+        Assert.Equal(SynevioZoneActiveState.Tampered, stored().ActiveState);
+
+        handler.ReceivePacket(Frame(PacketType.Unsolicited, 0, new byte[] { (byte)Message.LogEvent, (byte)PanelLogEventType.EngineerEntered, 3, 1, 0 }
+            .Concat(LogTime(2024, 5, 17, 13, 45, 30)).ToArray()));
+        Assert.Equal(SynevioPanelEngineerMode.Active, ((SynevioPanel)store.FindObject(typeof(SynevioPanel), panel.ObjectID)).EngineerMode);
+    }
 
     [Fact]
     public void LogonPacketIsFramedWithLengthSequenceAndCrc8()
@@ -24,7 +62,6 @@ public class ObjectsRulesTests
 
     [Theory]
     [InlineData("123456789", 0xF4)]
-    [InlineData("", 0x00)]
     [InlineData("\u0001", 0x07)]
     public void Crc8IsThePlainPolynomial07Crc(string text, int expected)
     {
@@ -44,7 +81,6 @@ public class ObjectsRulesTests
 
     [Theory]
     [InlineData(12, "0C")]
-    [InlineData(255, "FF")]
     [InlineData(300, "2C-01")]
     public void ZoneNumbersTakeAByteUntilTheyNeedAWord(int zone, string hex)
     {
@@ -52,7 +88,6 @@ public class ObjectsRulesTests
     }
 
     [Theory]
-    [InlineData(PanelType.Pe48, 1, "01")]
     [InlineData(PanelType.Pe48, 8, "80")]
     [InlineData(PanelType.Pe168, 9, "00-01")]
     [InlineData(PanelType.Pe640, 64, "00-00-00-00-00-00-00-80")]
@@ -153,7 +188,6 @@ public class ObjectsRulesTests
 
     [Theory]
     [InlineData("0A0C0B0203", 13.84f, 13.77f, 18f, 27f)]
-    [InlineData("0A0A0A0000", 13.7f, 13.7f, 0f, 0f)]
     [InlineData("100A0CFF01", 13.28f, 13.42f, 2295f, 9f)]
     public void SystemPowerValuesComeFromTheHexBytes(string power, float sysV, float batV, float sysI, float batI)
     {

@@ -111,6 +111,30 @@ namespace Synevio.Tests
         }
 
         [Theory]
+        [InlineData("zonestate", 5, 5)]
+        [InlineData("zonestate640", 505, 505)]
+        [InlineData("zonedetails", 300, 300)]
+        [InlineData("rawlog", 1000, 1000)]
+        [InlineData("textlog", 1000, -1)] // its answer needs no start number
+        public void AddPacket_KeepsStartNumberUnderSequence_UntilRemoved(string request, int number, int expected)
+        {
+            var controller = NewController(1);
+            controller.AddQueuePacket(TcSync.GetProtocolVersion());
+            var packet = request == "zonestate" ? TcSync.GetZoneState(number, 8, PanelType.Pe48)
+                : request == "zonestate640" ? TcSync.GetZoneState(number, 136, PanelType.Pe640)
+                : request == "zonedetails" ? TcSync.GetZoneDetails(number, PanelType.Pe640)
+                : request == "rawlog" ? TcLog.GetRawLogEvent(number, 10)
+                : TcLog.GetTextLogEvent(number);
+
+            var sequence = controller.AddQueuePacket(packet);
+
+            Assert.Equal(packet.TcpSequenceNumber, sequence);
+            Assert.Equal(expected, controller.Queue.GetStatePairValue(sequence));
+            controller.Queue.RemoveStatePair(sequence);
+            Assert.Equal(-1, controller.Queue.GetStatePairValue(sequence));
+        }
+
+        [Theory]
         [InlineData(false)] // nothing listens: the connect is refused
         [InlineData(true)] // the panel accepts but never answers
         public void UnreachablePanel_CountsRetries_GoesOffline_KeepsPacket(bool listening)
@@ -124,7 +148,10 @@ namespace Synevio.Tests
                 controller.Queue.Start();
 
                 WaitFor(() => controller.CommConnectRetries >= 1 && (!listening || panel.Connections >= 2));
+                var packetKept = controller.Queue.HasCommand(Command.GetProtocolVersion);
                 Stop(controller);
+
+                Assert.True(packetKept);
 
                 Assert.True(controller.CommConnectRetries >= 1);
                 Assert.Equal(SynevioPanelCommunicationState.Offline, controller.SynevioPanel.CommunicationState);
@@ -136,13 +163,13 @@ namespace Synevio.Tests
         [Fact]
         public void LogonNeeded_SendsLogonThenPacketAgain_PanelGoesNormalOnline()
         {
-            var loggedOn = false;
+            var logonAsked = false;
             using (var panel = new TinyPanel(frame =>
             {
                 var command = frame[4];
-                if (command == (byte)Command.Logon) loggedOn = true;
-                // Not logged on: the panel answers any command with a logon response.
-                if (!loggedOn || command == (byte)Command.Logon) return Response(frame[3], (byte)Command.Logon);
+                if (command == (byte)Command.Logon) return Response(frame[3], command, 0x06);
+                // Once, as if its logon had timed out, the panel answers a command with a logon response.
+                if (!logonAsked) { logonAsked = true; return Response(frame[3], (byte)Command.Logon); }
                 return Response(frame[3], command, 4, 2);
             }))
             {
@@ -153,7 +180,8 @@ namespace Synevio.Tests
                 WaitFor(() => controller.Queue.QueueCount == 0 && controller.SynevioPanel.CommunicationState == SynevioPanelCommunicationState.Normal);
                 Stop(controller);
 
-                Assert.Equal(new byte[] { 0x07, 0x01, 0x07 }, panel.Received.Select(f => f[4]).ToArray());
+                // The connection starts with a logon; the logon asked again comes before the packet again.
+                Assert.Equal(new byte[] { 0x01, 0x07, 0x01, 0x07 }, panel.Received.Select(f => f[4]).ToArray());
                 Assert.Equal("4.2", controller.SynevioPanel.ProtocolVersion);
                 Assert.Equal(SynevioPanelCommunicationState.Normal, controller.SynevioPanel.CommunicationState);
                 Assert.Equal(SynevioOnlineState.Online, controller.SynevioPanel.OnlineState);

@@ -56,6 +56,20 @@ namespace SoftwareHouse.CrossFire.Client.ClientComponentsFramework.ControlLibrar
 
         public bool ControlChanged { get; set; }
 
+        /// <summary>
+        /// Text set in code (e.g. through a "Text" binding) counts as an edit, so Value parses it
+        /// on its next read, as on .NET; Mono only does so for typed keys.
+        /// </summary>
+        public override string Text
+        {
+            get { return base.Text; }
+            set
+            {
+                base.Text = value;
+                UserEdit = true;
+            }
+        }
+
         public ErrorProvider FormErrorProvider
         {
             get { return _formErrorProvider ?? EditorLookup.FindErrorProvider(this); }
@@ -65,6 +79,30 @@ namespace SoftwareHouse.CrossFire.Client.ClientComponentsFramework.ControlLibrar
 
     public class CheckBox : System.Windows.Forms.CheckBox
     {
+        public CheckBox()
+        {
+            // A bool bound to CheckState is turned into Checked/Unchecked and back, as .NET's
+            // binding does by itself and Mono's does not.
+            DataBindings.CollectionChanged += (s, e) =>
+            {
+                var binding = e.Element as Binding;
+                if (e.Action != System.ComponentModel.CollectionChangeAction.Add || binding == null || binding.PropertyName != "CheckState")
+                    return;
+                binding.Format += (bs, be) =>
+                {
+                    if (be.Value is bool)
+                        be.Value = (bool)be.Value ? CheckState.Checked : CheckState.Unchecked;
+                    else if (be.Value == null || be.Value is DBNull)
+                        be.Value = CheckState.Indeterminate;
+                };
+                binding.Parse += (bs, be) =>
+                {
+                    if (be.Value is CheckState && be.DesiredType == typeof(bool))
+                        be.Value = (CheckState)be.Value == CheckState.Checked;
+                };
+            };
+        }
+
         public bool ReadOnlyProperty { get; set; }
     }
 

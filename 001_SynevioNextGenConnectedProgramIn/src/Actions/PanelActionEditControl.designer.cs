@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace Synevio.NextGenConnectedProgram.Intrusion.Client.Actions
 {
-    [ExcludeFromCodeCoverage]
     partial class PanelActionEditControl
     {
         /// <summary>

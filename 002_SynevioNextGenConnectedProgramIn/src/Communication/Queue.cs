@@ -5,8 +5,9 @@
  * which zone or log event it starts at (zone states, zone details, raw log events), keeps a state
  * pair (TcTextPair) of sequence number and start number for the packet processors.
  *
- * The worker connects the controller's EliteComm, sends the head packet through
- * TcController.SendQueuePacket and reads its answer through TcController.ReadQueueData:
+ * The worker connects the controller's EliteComm (a new connection starts with a logon), sends
+ * the head packet through TcController.SendQueuePacket and reads its answer through
+ * TcController.ReadQueueData:
  *   Ok              -> the packet is done, the connect retries are reset;
  *   PacketNeeded    -> other packets came first: read again (up to PacketReadRetries reads);
  *   LogonNeeded     -> a logon with the panel's PIN is sent and answered, then the packet again;
@@ -351,7 +352,14 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Communication
                 return;
 
             _lastKeepAlive = DateTime.Now;
-            _controller.KeepAliveTimerElapsed();
+            try
+            {
+                _controller.KeepAliveTimerElapsed();
+            }
+            catch (Exception e)
+            {
+                Logger.Instance.Log($"{SynevioReflection.GetCurrentMethod()} Exception: {e.Message}", _controller.SynevioPanel.Name);
+            }
         }
 
         /// <summary>
@@ -387,6 +395,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Communication
             }
 
             Error = false;
+            LogonFirst();
             // The packet handler brings a panel that answers to Normal only from the states it
             // knows as not connected, so any other state (Unknown, Failed ...) becomes Offline first.
             switch (_controller.SynevioPanel.CommunicationState)
@@ -403,6 +412,25 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Communication
             }
             _state = QueueState.Working;
             return true;
+        }
+
+        /// <summary>
+        /// A new connection starts with a logon: one is put at the head of the queue unless the
+        /// head packet is a logon already. It also brings a panel that was Offline back.
+        /// </summary>
+        private void LogonFirst()
+        {
+            lock (_lock)
+            {
+                var head = _packets.FirstOrDefault();
+                if (head != null && head.Packet.Type == PacketType.Command && head.Packet.PayLoad != null &&
+                    head.Packet.PayLoad.Length > 0 && head.Packet.Command == Command.Logon)
+                    return;
+
+                var logon = TcSync.Logon(_controller.SynevioPanel.UserPin);
+                logon.TcpSequenceNumber = NextSequenceNumber();
+                _packets.Insert(0, new QueueEntry { Packet = logon });
+            }
         }
 
         private void SetOffline()

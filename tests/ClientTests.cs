@@ -1,0 +1,173 @@
+// Jobs of part 001, the admin-client plug-in, against the platform stand-in: the panel editor's
+// checks and cancelled save, context-menu commands reaching the server's callbacks, the action
+// configurations, the zone's state images and the navigation tree's rules. Windows need Xvfb.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using SoftwareHouse.CrossFire.Client.ClientComponentsFramework;
+using SoftwareHouse.CrossFire.Client.Core;
+using SoftwareHouse.CrossFire.Common.ClientInterfaceLayer;
+using SoftwareHouse.CrossFire.Common.Core;
+using SoftwareHouse.CrossFire.Common.DataServiceLayer;
+using SoftwareHouse.NextGen.Common.SecurityObjects;
+using Synevio.NextGenConnectedProgram.Intrusion.Client;
+using Synevio.NextGenConnectedProgram.Intrusion.Client.Actions;
+using Synevio.NextGenConnectedProgram.Intrusion.Client.Components;
+using Synevio.NextGenConnectedProgram.Intrusion.Client.Executors;
+using Synevio.NextGenConnectedProgram.Intrusion.Client.Navigation;
+using Synevio.NextGenConnectedProgram.Intrusion.Objects;
+using Synevio.NextGenConnectedProgram.Intrusion.Objects.ActionArgs;
+using Synevio.NextGenConnectedProgram.Intrusion.Objects.ActionExecutors;
+using Synevio.NextGenConnectedProgram.Intrusion.Objects.SecurityObjects;
+using Xunit;
+
+public class ClientTests
+{
+    private static readonly ClientServerConnection Store = ClientServerConnection.Instance;
+
+    private static T Stored<T>(Action<T> set) where T : DataServiceObject
+    {
+        var obj = (T)Store.CreateObject(typeof(T));
+        set(obj);
+        Store.PersistObject(obj);
+        return obj;
+    }
+
+    private static readonly string[] PanelFields = { "txtIpAddress", "txtPort", "txtUserPin", "nudKeepAlive", "txtEncryptionKey" };
+
+    // The field and every later one get a bad value: only that field is marked and the save is
+    // cancelled; with none bad the save goes through.
+    [Theory]
+    [InlineData(0)]
+    [InlineData(1)]
+    [InlineData(2)]
+    [InlineData(3)]
+    [InlineData(4)]
+    [InlineData(5)]
+    public void PanelEditorMarksFirstBadFieldAndCancelsSave(int firstBad)
+    {
+        string[] bad = { "10.0.300.1", "0", "12", "5", "XYZ" };
+        var panel = (SynevioPanel)Store.CreateObject(typeof(SynevioPanel));
+        panel.IpAddress = "10.201." + firstBad + ".1";
+        using (var form = new Form())
+        {
+            var editor = new SynevioPePanelEditor { DataObject = panel };
+            form.Controls.Add(editor);
+            form.Show();
+            for (var i = firstBad; i < bad.Length; i++)
+                editor.Controls.Find(PanelFields[i], true)[0].Text = bad[i];
+
+            var args = new SaveObjectEventArgs(panel);
+            editor.Saving(form, args);
+
+            var marked = PanelFields.Where(f => editor.ComponentErrorProvider.GetError(editor.Controls.Find(f, true)[0]) != "");
+            Assert.Equal(PanelFields.Skip(firstBad).Take(1), marked);
+            Assert.Equal(firstBad < bad.Length, args.CancelArgs.Cancel);
+        }
+    }
+
+    [Theory]
+    [InlineData(typeof(SynevioPePanelClientComponent), typeof(SynevioPanel), typeof(PanelSyncExecutor), typeof(PanelEventArgs), "Sync")]
+    [InlineData(typeof(SynevioPeAreaClientComponent), typeof(SynevioArea), typeof(AreaRamExecutor), typeof(AreaEventArgs), "Arm")]
+    [InlineData(typeof(SynevioPeAreaClientComponent), typeof(SynevioArea), typeof(AreaDisramExecutor), typeof(AreaEventArgs), "Disarm")]
+    [InlineData(typeof(SynevioPeAreaClientComponent), typeof(SynevioArea), typeof(AreaResetExecutor), typeof(AreaEventArgs), "Reset")]
+    [InlineData(typeof(SynevioPeZoneClientComponent), typeof(SynevioZone), typeof(ZoneOmitExecutor), typeof(ZoneEventArgs), "Omit")]
+    public void ContextMenuCommandReachesCallbackWithItsAction(Type componentType, Type objectType, Type executorType, Type argsType, string action)
+    {
+        var obj = (DataServiceObject)Store.CreateObject(objectType);
+        obj["Name"] = "Client command " + Guid.NewGuid();
+        Store.PersistObject(obj);
+        var component = (PlatformClientComponent)Activator.CreateInstance(componentType);
+        component.RegisterExecutors();
+        component.DataObjectKeys = new List<ObjectKey> { obj.ObjectKey };
+        var executor = component.Executors[executorType.FullName];
+        executor.ClientComponent = component;
+
+        var received = new List<string>();
+        EventHandler callback = (sender, e) =>
+        {
+            if (((DataServiceObject)sender)["Name"].Equals(obj["Name"]))
+                received.Add(e.GetType().GetProperty("Action").GetValue(e, null).ToString());
+        };
+        Store.RegisterTypeClientCallback(argsType, new[] { objectType.FullName }, callback, NotificationReturn.OnSuccess);
+        try
+        {
+            executor.Execute(EventArgs.Empty);
+        }
+        finally
+        {
+            Store.UnregisterClientCallback(argsType, callback);
+        }
+
+        Assert.Equal(new[] { action }, received);
+    }
+
+    [Fact]
+    public void AreaActionSavesChosenAreaAndAction()
+    {
+        var area = Stored<SynevioArea>(a => a.Name = "Action area " + Guid.NewGuid());
+        using (var config = new AreaAction())
+        {
+            var editor = (AreaActionEditControl)config.Editor;
+            Assert.Equal("You must select an area", Assert.Throws<Exception>(() => config.Saving()).Message);
+
+            editor.AreaID = area.ObjectID;
+            editor.rbAreaDisarm.Checked = true;
+            Assert.True(config.Saving());
+
+            var action = (EliteAreaServerAction)config.ActionObject;
+            Assert.Equal((area.ObjectID, typeof(SynevioArea).FullName, SynevioAreaActions.Disarm), (action.TargetId, action.TargetType, action.Action));
+            Assert.Equal(area.Name, config.Details);
+        }
+    }
+
+    [Fact]
+    public void PanelActionSavesChosenPanelAndSendDateTime()
+    {
+        var panel = Stored<SynevioPanel>(p => p.Name = "Action panel " + Guid.NewGuid());
+        using (var config = new PanelAction())
+        {
+            Assert.Throws<Exception>(() => config.Saving());
+            ((PanelActionEditControl)config.Editor).PanelID = panel.ObjectID;
+            Assert.True(config.Saving());
+
+            var action = (ElitePanelServerAction)config.ActionObject;
+            Assert.Equal((panel.ObjectID, typeof(SynevioPanel).FullName, SynevioPanelActions.SendDateTime), (action.TargetId, action.TargetType, action.Action));
+        }
+    }
+
+    // A lone selected zone's monitor state picks the image (no stored image for any state here).
+    [Theory]
+    [InlineData(false, SynevioZoneAlarmState.Normal, SynevioZoneSupervisionState.Normal, SynevioZoneActiveState.Secure, "_imageInputDisarmed1")]
+    [InlineData(true, SynevioZoneAlarmState.Alarm, SynevioZoneSupervisionState.Normal, SynevioZoneActiveState.Secure, "_imageInputActive")]
+    [InlineData(true, SynevioZoneAlarmState.Normal, SynevioZoneSupervisionState.Masked, SynevioZoneActiveState.Secure, "_imageInputSupervisionError1")]
+    [InlineData(true, SynevioZoneAlarmState.Normal, SynevioZoneSupervisionState.Normal, SynevioZoneActiveState.Active, "_imageInputActive")]
+    [InlineData(true, SynevioZoneAlarmState.Normal, SynevioZoneSupervisionState.Normal, SynevioZoneActiveState.Secure, "_imageInputArmed1")]
+    [InlineData(true, SynevioZoneAlarmState.Normal, SynevioZoneSupervisionState.Normal, SynevioZoneActiveState.Unknown, "_imageInputOffline1")]
+    public void ZoneStateImageFollowsMonitorState(bool enabled, SynevioZoneAlarmState alarm, SynevioZoneSupervisionState supervision, SynevioZoneActiveState active, string image)
+    {
+        var zone = Stored<SynevioZone>(z => { z.Enabled = enabled; z.AlarmState = alarm; z.SupervisionState = supervision; z.ActiveState = active; });
+        var component = new SynevioPeZoneClientComponent { DataObjectKeys = new List<ObjectKey> { zone.ObjectKey } };
+
+        var expected = (ImageHolder)typeof(SynevioPeZoneClientComponent).GetField(image, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        Assert.Same(expected.Image, component.StateImage(-1, false));
+    }
+
+    [Theory]
+    [InlineData(null, new[] { typeof(HardwareFolder) }, null, "", false)]
+    [InlineData(typeof(HardwareFolder), new[] { typeof(SynevioPanel) }, new[] { typeof(SynevioPanel) }, "", false)]
+    [InlineData(typeof(SynevioPanel), new[] { typeof(SynevioArea), typeof(SynevioZone) }, null, "Synevio Intrusion Panels", true)]
+    [InlineData(typeof(SynevioArea), null, null, "Synevio Intrusion Areas", true)]
+    [InlineData(typeof(SynevioZone), null, null, "Synevio Intrusion Zones", true)]
+    public void TreeExtenderPlacesTypesUnderTheirNodes(Type node, Type[] children, Type[] creatable, string folderText, bool folderImage)
+    {
+        var extender = new SynevioTreeExtender();
+
+        Assert.Equal(children, extender.SupportedTypesForNode(node, new ObjectKey(typeof(SynevioPanel), 1)));
+        Assert.Equal(creatable, extender.SupportedTypesForCreation(node));
+        Assert.Equal(folderText, extender.DisplayTextForClassFolder(node));
+        Assert.Equal(folderImage, node != null && extender.ClassFoldersImageList.Images.ContainsKey(node.Name + "_Folder"));
+    }
+}
