@@ -129,8 +129,9 @@ public class ClientTests
         var panel = Stored<SynevioPanel>(p => p.Name = "Action panel " + Guid.NewGuid());
         using (var config = new PanelAction())
         {
-            Assert.Throws<Exception>(() => config.Saving());
-            ((PanelActionEditControl)config.Editor).PanelID = panel.ObjectID;
+            var editor = (PanelActionEditControl)config.Editor;
+            Assert.Equal("You must select an Elite Panel", Assert.Throws<Exception>(() => config.Saving()).Message);
+            editor.PanelID = panel.ObjectID;
             Assert.True(config.Saving());
 
             var action = (ElitePanelServerAction)config.ActionObject;

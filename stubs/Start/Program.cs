@@ -28,7 +28,7 @@ namespace SynevioStart
 {
     public static class Program
     {
-        const string Help = @"Commands (names are object names; a value may not contain spaces unless it is the last word):
+        const string Help = @"Commands (names are object names, in double quotes when they hold spaces):
   panel NAME ADDRESS PORT PIN [KEYHEX IVHEX]  add an enabled panel (encrypted when a key and IV are given)
   set NAME PROPERTY VALUE                     change a property of an object and save it
   delete NAME                                 delete an object
@@ -91,7 +91,8 @@ namespace SynevioStart
 
         static void Run(string line)
         {
-            var w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            var w = System.Text.RegularExpressions.Regex.Matches(line, "\"[^\"]*\"|\\S+").Cast<System.Text.RegularExpressions.Match>()
+                .Select(m => m.Value.Trim('"')).ToArray();
             try
             {
                 switch (w[0])
