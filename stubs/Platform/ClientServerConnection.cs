@@ -134,6 +134,7 @@ namespace SoftwareHouse.CrossFire.Common.ClientInterfaceLayer
                 obj.RunValidate();
                 Save(obj.ObjectKey, obj.ChangedValues(), true);
                 obj.ClearChanged();
+                obj.State = ObjectState.Persistent;
             }
 
             foreach (var contained in obj.Container.OfType<DataServiceObject>().ToList())
@@ -226,7 +227,7 @@ namespace SoftwareHouse.CrossFire.Common.ClientInterfaceLayer
 
             lock (_lock)
             {
-                changes.ForEach(c => stored.SetStored(c.Property, c.NewValue));
+                changes.ForEach(c => stored.SetStoredEverywhere(c.Property, c.NewValue));
             }
 
             Notify(Load(stored.Copy(), false), new ObjectChangedEventArgs(changes));

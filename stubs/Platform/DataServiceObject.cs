@@ -53,6 +53,10 @@ namespace SoftwareHouse.CrossFire.Common.DataServiceLayer
                 {
                     _values[name] = value;
                     _changed.Add(name);
+                    if (State == ObjectState.Persistent)
+                    {
+                        State = ObjectState.Update; // a loaded object being edited
+                    }
                 }
             }
         }
@@ -123,10 +127,31 @@ namespace SoftwareHouse.CrossFire.Common.DataServiceLayer
             }
         }
 
+        /// <summary>The loaded copies of this object, kept current when it is saved, as the platform keeps loaded objects.</summary>
+        private readonly List<WeakReference> _copies = new List<WeakReference>();
+
+        /// <summary>Writes a saved value into this object and its loaded copies.</summary>
+        internal void SetStoredEverywhere(string name, object value)
+        {
+            SetStored(name, value);
+            lock (_copies)
+            {
+                foreach (var copy in _copies.Select(r => r.Target).OfType<DataServiceObject>())
+                {
+                    copy.SetStored(name, value);
+                }
+            }
+        }
+
         /// <summary>A fresh object of the same class with copies of the values, as a load gives.</summary>
         internal DataServiceObject Copy()
         {
             var copy = (DataServiceObject)Activator.CreateInstance(GetType(), true);
+            lock (_copies)
+            {
+                _copies.RemoveAll(r => !r.IsAlive);
+                _copies.Add(new WeakReference(copy));
+            }
             lock (_values)
             {
                 foreach (var pair in _values)

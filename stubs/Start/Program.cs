@@ -131,9 +131,11 @@ namespace SynevioStart
                         break;
                     case "save": Save(); break;
                     case "shot":
+                        Application.DoEvents();
                         using (var bitmap = new System.Drawing.Bitmap(_editorForm.Width, _editorForm.Height))
+                        using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
                         {
-                            _editorForm.DrawToBitmap(bitmap, new System.Drawing.Rectangle(0, 0, bitmap.Width, bitmap.Height));
+                            graphics.CopyFromScreen(_editorForm.Location, System.Drawing.Point.Empty, bitmap.Size);
                             bitmap.Save(w[1]);
                         }
                         Console.WriteLine("saved " + w[1]);
