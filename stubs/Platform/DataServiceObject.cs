@@ -53,10 +53,6 @@ namespace SoftwareHouse.CrossFire.Common.DataServiceLayer
                 {
                     _values[name] = value;
                     _changed.Add(name);
-                    if (State == ObjectState.Persistent)
-                    {
-                        State = ObjectState.Update; // a loaded object being edited
-                    }
                 }
             }
         }
@@ -66,7 +62,7 @@ namespace SoftwareHouse.CrossFire.Common.DataServiceLayer
             get { return new ObjectKey(GetType(), this["ObjectID"]); }
         }
 
-        public ObjectState State { get; internal set; }
+        public ObjectState State { get; set; }
 
         /// <summary>Set to have the next PersistObject delete the object (and its container's marked objects).</summary>
         public bool MarkForDeletion { get; set; }

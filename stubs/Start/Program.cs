@@ -35,7 +35,7 @@ namespace SynevioStart
   list | journal                              the objects with their properties and states | the journal
   menu NAME                                   the context-menu commands of the object and its state image
   cmd NAME COMMAND                            run a context-menu command (its display name) on the object
-  key PANEL KEY                               send a keypad key (K0..K9, Enter, Escape, ...)
+  key PANEL KEY                               send a keypad key (K0..K9, Yes, No, Omit, Part, Area, Reset, Menu, Up, Down ...)
   action area|panel NAME|- ACTION             configure an automated action (Arm, Disarm, Reset; SendDateTime), save and run it
   logging                                     click the Options and Tools logging entry
   tree                                        the navigation pane and tree: folders, what may be created where
@@ -149,7 +149,7 @@ namespace SynevioStart
             }
             catch (Exception e)
             {
-                Console.WriteLine("error: " + e.Message);
+                Console.WriteLine("error: " + e.Message + (Environment.GetEnvironmentVariable("START_TRACE") != null ? e.ToString() : ""));
             }
         }
 
@@ -256,7 +256,7 @@ namespace SynevioStart
                 var editor = (AreaActionEditControl)area.Editor;
                 if (name != "-") editor.AreaID = ((SynevioArea)Find(name)).ObjectID;
                 foreach (var radio in new[] { editor.rbAreaArm, editor.rbAreaDisarm, editor.rbAreaReset })
-                    radio.Checked = radio.Name.EndsWith(action, StringComparison.OrdinalIgnoreCase);
+                    radio.Checked = radio.Name.Equals("rbArea" + action, StringComparison.OrdinalIgnoreCase);
                 configuration = area;
             }
             else
@@ -297,6 +297,7 @@ namespace SynevioStart
             _editorForm = new Form { Text = Name(obj), Width = 760, Height = 620 };
             _editor.Dock = DockStyle.Fill;
             _editorForm.Controls.Add(_editor);
+            obj.State = ObjectState.Update; // opened for editing
             ((IClientComponentControlBuilder)_editor).DataObject = obj;
             _editorForm.Show();
             var tabs = ((IClientComponentControlEvents)_editor).CrossfireControlTabControl;
@@ -316,13 +317,15 @@ namespace SynevioStart
             ((IClientComponentControlEvents)_editor).Saving(_editorForm, args);
             if (args.CancelArgs.Cancel)
             {
-                var flagged = All(_editor).FirstOrDefault(c => builder.ComponentErrorProvider.GetError(c).Length > 0);
+                var flagged = All(_editor).FirstOrDefault(c => (c is TextBoxBase || c is UpDownBase) && builder.ComponentErrorProvider.GetError(c).Length > 0);
                 Console.WriteLine("save cancelled: " + flagged?.Name + ": " + builder.ComponentErrorProvider.GetError(flagged));
                 return;
             }
             ClientServerConnection.Instance.PersistObject(builder.DataObject);
             ((IClientComponentControlEvents)_editor).Saved(_editorForm, args);
-            Console.WriteLine("saved " + Name(builder.DataObject));
+            Console.WriteLine("saved " + Name(builder.DataObject) + "; editor closed");
+            _editorForm.Close();
+            _editorForm = null;
         }
 
         static IEnumerable<Control> All(Control parent) =>
