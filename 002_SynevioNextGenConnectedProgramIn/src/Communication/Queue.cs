@@ -273,7 +273,8 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Communication
         }
 
         /// <summary>
-        /// Stops the worker and empties the queue. The worker ends after its current step; it
+        /// Stops the worker and empties the queue. The worker ends after its current step (an answer
+        /// being read is still handed on, so it cannot change the panel state after the stop); it
         /// touches neither the queue nor the connection any more.
         /// </summary>
         public void Reset()
@@ -285,6 +286,22 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Communication
                 Started = false;
                 _packets.Clear();
                 _statePairs.Clear();
+            }
+
+            var worker = _worker;
+            var waitUntil = DateTime.Now.AddMilliseconds(StopWait);
+            while (worker != null && worker != Thread.CurrentThread && worker.IsAlive && DateTime.Now < waitUntil)
+            {
+                // StopCommunications holds the controller's lock, which the worker's packet
+                // processors need to queue packets: wait on it so that it is free meanwhile.
+                if (Monitor.IsEntered(_controller))
+                    Monitor.Wait(_controller, 50);
+                else
+                    worker.Join(50);
+            }
+
+            lock (_lock)
+            {
                 _stopped = true;
                 _state = QueueState.Stopped;
             }
