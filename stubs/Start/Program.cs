@@ -149,7 +149,7 @@ namespace SynevioStart
             }
             catch (Exception e)
             {
-                Console.WriteLine("error: " + e.Message + (Environment.GetEnvironmentVariable("START_TRACE") != null ? e.ToString() : ""));
+                Console.WriteLine("error: " + e.Message);
             }
         }
 
