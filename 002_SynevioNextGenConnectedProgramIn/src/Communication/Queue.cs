@@ -199,6 +199,8 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Communication
             switch (packet.Command)
             {
                 case Command.GetZoneState:
+                case Command.GetZoneText:
+                case Command.GetAreaText:
                 case Command.GetRawLogEvent:
                     numberLength = payLoad.Length - 2;
                     count = payLoad[payLoad.Length - 1];
