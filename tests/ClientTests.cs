@@ -1,12 +1,14 @@
 // Jobs of part 001, the admin-client plug-in, against the platform stand-in: the panel editor's
 // checks and cancelled save, context-menu commands reaching the server's callbacks, the action
-// configurations, the zone's state images and the navigation tree's rules. Windows need Xvfb.
+// configurations and the action engine running them, the editors' Test Connection and Triggers tab,
+// the zone's state images and the navigation tree's rules. Windows need Xvfb.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using SoftwareHouse.CrossFire.Client.ClientComponentsFramework;
+using ActionControl = SoftwareHouse.CrossFire.Client.ClientComponentsFramework.ControlLibrary.ActionControl;
 using SoftwareHouse.CrossFire.Client.Core;
 using SoftwareHouse.CrossFire.Common.ClientInterfaceLayer;
 using SoftwareHouse.CrossFire.Common.Core;
@@ -21,6 +23,7 @@ using Synevio.NextGenConnectedProgram.Intrusion.Objects;
 using Synevio.NextGenConnectedProgram.Intrusion.Objects.ActionArgs;
 using Synevio.NextGenConnectedProgram.Intrusion.Objects.ActionExecutors;
 using Synevio.NextGenConnectedProgram.Intrusion.Objects.SecurityObjects;
+using Synevio.Tests;
 using Xunit;
 
 public class ClientTests
@@ -65,6 +68,68 @@ public class ClientTests
             var marked = PanelFields.Where(f => editor.ComponentErrorProvider.GetError(editor.Controls.Find(f, true)[0]) != "");
             Assert.Equal(PanelFields.Skip(firstBad).Take(1), marked);
             Assert.Equal(firstBad < bad.Length, args.CancelArgs.Cancel);
+        }
+    }
+
+    // Job 16 against the panel stand-in, with the panel's key and IV. The modal message box is read
+    // and closed as the start does.
+    [Theory]
+    [InlineData("1234", "Connection to Host Established OK")]
+    [InlineData("9999", "Communication okay logon failed")]
+    public void TestConnectionOnEncryptedPanelReportsTheLogon(string pin, string message)
+    {
+        const string key = "2B7E151628AED2A6ABF7158809CF4F3C", iv = "000102030405060708090A0B0C0D0E0F";
+        using (var host = new PanelTestHost("1234", key, iv))
+        using (var form = new Form())
+        using (var boxes = new Timer { Interval = 200 })
+        {
+            var panel = (SynevioPanel)Store.CreateObject(typeof(SynevioPanel));
+            panel.IpAddress = "127.0.0.1";
+            panel.PortNumber = host.Port;
+            panel.UserPin = pin;
+            panel.UseEncryption = true;
+            panel.EncryptionKey = key;
+            panel.Iv = iv;
+            var editor = new SynevioPePanelEditor { DataObject = panel };
+            form.Controls.Add(editor);
+            form.Show();
+            var shown = new List<string>();
+            boxes.Tick += (s, e) =>
+            {
+                foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f != form && f.Visible).ToList())
+                {
+                    shown.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+                    box.Close();
+                }
+            };
+            boxes.Start();
+
+            ((Button)editor.Controls.Find("btnTestConnection", true)[0]).PerformClick();
+
+            Assert.Equal(new[] { message }, shown);
+        }
+    }
+
+    // Job 17: each editor, as its component hands it out, binds the object to the grid on its
+    // Triggers tab.
+    [Theory]
+    [InlineData(typeof(SynevioPeAreaClientComponent), typeof(SynevioArea))]
+    [InlineData(typeof(SynevioPeZoneClientComponent), typeof(SynevioZone))]
+    public void AreaAndZoneEditorsOpenBoundToTheirTriggersTab(Type componentType, Type objectType)
+    {
+        var obj = (DataServiceObject)Store.CreateObject(objectType);
+        obj["Name"] = "Editor " + Guid.NewGuid();
+        Store.PersistObject(obj);
+        obj.State = ObjectState.Update;
+        var editor = (Control)componentType.GetProperty("ClientComponentEditUI").GetValue(Activator.CreateInstance(componentType));
+        using (var form = new Form())
+        {
+            form.Controls.Add(editor);
+            ((IClientComponentControlBuilder)editor).DataObject = obj;
+            form.Show();
+
+            var triggers = ((IClientComponentControlEvents)editor).CrossfireControlTabControl.TabPages["tabTriggers"];
+            Assert.Same(obj, triggers.Controls["gpbTriggers"].Controls.OfType<ActionControl>().Single().DataObject);
         }
     }
 
@@ -120,6 +185,28 @@ public class ClientTests
             var action = (EliteAreaServerAction)config.ActionObject;
             Assert.Equal((area.ObjectID, typeof(SynevioArea).FullName, SynevioAreaActions.Disarm), (action.TargetId, action.TargetType, action.Action));
             Assert.Equal(area.Name, config.Details);
+        }
+    }
+
+    // Job 14: the action engine runs the server action that AreaAction configured.
+    [Fact]
+    public void AreaActionRunByTheEngineArmsTheArea()
+    {
+        using (var d = new DriverFixture())
+        using (var config = new AreaAction())
+        {
+            d.Synchronize();
+            d.Area(1).UpdateObject(new[] { "ExitDelay" }, new object[] { 0 }); // the state is read 5 s after the arm
+            var editor = (AreaActionEditControl)config.Editor;
+            editor.AreaID = d.Area(1).ObjectID;
+            editor.rbAreaArm.Checked = true;
+            config.Saving();
+
+            config.ActionObject.Execute();
+
+            Assert.True(DriverFixture.WaitFor(() => d.Area(1).AreaState == SynevioAreaMonitorState.Armed), "armed in the store");
+            d.Host.Type("state");
+            Assert.Contains("area 1 'Office': Armed", d.Host.Output);
         }
     }
 

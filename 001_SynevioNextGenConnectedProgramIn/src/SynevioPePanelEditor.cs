@@ -434,9 +434,6 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client
                             controller.SendQueuePacket(TcSync.Logon(txtUserPin.Text));
                             System.Threading.Thread.Sleep(500);
                             buffer = controller.EliteComm.ReadSocket();
-
-                            //Decrypt Data if needed
-                            if (chkEncryption.Checked) buffer = DecryptPacket(controller.Crypto, buffer);
                         }
                     }
                 }
