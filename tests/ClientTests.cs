@@ -78,8 +78,7 @@ public class ClientTests
     [InlineData("9999", "Communication okay logon failed")]
     public void TestConnectionOnEncryptedPanelReportsTheLogon(string pin, string message)
     {
-        const string key = "2B7E151628AED2A6ABF7158809CF4F3C", iv = "000102030405060708090A0B0C0D0E0F";
-        using (var host = new PanelTestHost("1234", key, iv))
+        using (var host = new PanelTestHost("1234", PanelEventTests.Key, PanelEventTests.Iv))
         using (var form = new Form())
         using (var boxes = new Timer { Interval = 200 })
         {
@@ -88,8 +87,8 @@ public class ClientTests
             panel.PortNumber = host.Port;
             panel.UserPin = pin;
             panel.UseEncryption = true;
-            panel.EncryptionKey = key;
-            panel.Iv = iv;
+            panel.EncryptionKey = PanelEventTests.Key;
+            panel.Iv = PanelEventTests.Iv;
             var editor = new SynevioPePanelEditor { DataObject = panel };
             form.Controls.Add(editor);
             form.Show();

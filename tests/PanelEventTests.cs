@@ -13,8 +13,8 @@ namespace Synevio.Tests
 {
     public class PanelEventTests
     {
-        private const string Key = "2B7E151628AED2A6ABF7158809CF4F3C";
-        private const string Iv = "000102030405060708090A0B0C0D0E0F";
+        internal const string Key = "2B7E151628AED2A6ABF7158809CF4F3C";
+        internal const string Iv = "000102030405060708090A0B0C0D0E0F";
 
         private static bool Journaled(int from, string name, Code code, string text = null) =>
             Journal(from, name).Any(e => e.MessageCode == (int)code && (text == null || e.MessageText.Contains(text)));
