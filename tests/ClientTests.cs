@@ -5,7 +5,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using SoftwareHouse.CrossFire.Client.ClientComponentsFramework;
 using ActionControl = SoftwareHouse.CrossFire.Client.ClientComponentsFramework.ControlLibrary.ActionControl;
@@ -74,9 +77,10 @@ public class ClientTests
     // Job 16 against the panel stand-in, with the panel's key and IV. The modal message box is read
     // and closed as the start does.
     [Theory]
-    [InlineData("1234", "Connection to Host Established OK")]
-    [InlineData("9999", "Communication okay logon failed")]
-    public void TestConnectionOnEncryptedPanelReportsTheLogon(string pin, string message)
+    [InlineData("1234", "Connection to Host Established OK", false)]
+    [InlineData("9999", "Communication okay logon failed", false)]
+    [InlineData("1234", "Connection to Host Established OK", true)] // the reply's first bytes come 1.5 s before the rest
+    public void TestConnectionOnEncryptedPanelReportsTheLogon(string pin, string message, bool splitReply)
     {
         using (var host = new PanelTestHost("1234", PanelEventTests.Key, PanelEventTests.Iv))
         using (var form = new Form())
@@ -84,7 +88,7 @@ public class ClientTests
         {
             var panel = (SynevioPanel)Store.CreateObject(typeof(SynevioPanel));
             panel.IpAddress = "127.0.0.1";
-            panel.PortNumber = host.Port;
+            panel.PortNumber = splitReply ? SplittingProxy(host.Port) : host.Port;
             panel.UserPin = pin;
             panel.UseEncryption = true;
             panel.EncryptionKey = PanelEventTests.Key;
@@ -107,6 +111,31 @@ public class ClientTests
 
             Assert.Equal(new[] { message }, shown);
         }
+    }
+
+    // Forwards one connection to the panel; each answer's first 2 bytes go at once, the rest 1.5 s later.
+    private static int SplittingProxy(int panelPort)
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        Task.Run(() =>
+        {
+            using (var client = listener.AcceptTcpClient())
+            using (var panel = new TcpClient("127.0.0.1", panelPort))
+            {
+                listener.Stop();
+                Task.Run(() => client.GetStream().CopyTo(panel.GetStream()));
+                var buffer = new byte[1024];
+                int count;
+                while ((count = panel.GetStream().Read(buffer, 0, buffer.Length)) > 0)
+                {
+                    client.GetStream().Write(buffer, 0, 2);
+                    System.Threading.Thread.Sleep(1500);
+                    client.GetStream().Write(buffer, 2, count - 2);
+                }
+            }
+        });
+        return ((IPEndPoint)listener.LocalEndpoint).Port;
     }
 
     // Job 17: each editor, as its component hands it out, binds the object to the grid on its
@@ -184,6 +213,9 @@ public class ClientTests
             var action = (EliteAreaServerAction)config.ActionObject;
             Assert.Equal((area.ObjectID, typeof(SynevioArea).FullName, SynevioAreaActions.Disarm), (action.TargetId, action.TargetType, action.Action));
             Assert.Equal(area.Name, config.Details);
+
+            config.Dispose(); // the next Editor read rebuilds the control from the saved action
+            Assert.True(((AreaActionEditControl)config.Editor).rbAreaDisarm.Checked);
         }
     }
 

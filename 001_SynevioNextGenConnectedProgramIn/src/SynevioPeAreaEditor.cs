@@ -168,11 +168,11 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client
                     _actionControl.DataObject = _dataObject;
                 }
 
-                // Any state other than Update puts the object's own ID into the clause, e.g.
+                // Any state other than Persistent puts the object's own ID into the clause, e.g.
                 // ObjectID 42 gives (ObjectID = 42 OR ObjectID IS NULL OR ObjectID = 0).
-                if (_dataObject.State != ObjectState.Update)
+                if (_dataObject.State != ObjectState.Persistent)
                 {
-                    // New Object or Template so include NULL and 0
+                    // New, edited or Template object so include its own ID, NULL and 0
                     _triggerWhereClause = string.Format("(ObjectID = {0} OR ObjectID IS NULL OR ObjectID = 0)",
                         _dataObject.ObjectID);
                 }

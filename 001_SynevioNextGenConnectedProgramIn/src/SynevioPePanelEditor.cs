@@ -402,8 +402,8 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client
                 System.Threading.Thread.Sleep(1000);
                 byte[] buffer = controller.EliteComm.ReadSocket();
 
-                // Allows up to three failed rounds. A reply shorter than 5 bytes only counts a
-                // round; a reply whose second byte is not ACK counts one and triggers a resent
+                // Allows up to three failed rounds. A reply shorter than 5 bytes counts a round and
+                // what arrives next is added to it; a reply whose second byte is not ACK counts one and triggers a resent
                 // logon and a fresh read after 500 ms. For example, non-ACK, non-ACK, ACK leaves
                 // answerReceived true on the third pass.
                 int timeout = 0;
@@ -412,7 +412,8 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client
                 {
                     if (buffer.Length < 5)
                     { 
-                        timeout++;/* Do Nothing Last Byte Not Yet Received*/ 
+                        timeout++;/* Last Byte Not Yet Received*/ 
+                        buffer = buffer.Concat(controller.EliteComm.ReadSocket()).ToArray();
                     }
                     else
                     {

@@ -162,11 +162,11 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client
                     _actionControl.DataObject = _dataObject;
                 }
 
-                // Only the Update state yields the fixed clause. For example, a new zone with
-                // ObjectID 7 gives (ObjectID = 7 OR ObjectID IS NULL OR ObjectID = 0).
-                if (_dataObject.State != ObjectState.Update)
+                // Only the Persistent state yields the fixed clause. For example, a zone being
+                // edited with ObjectID 7 gives (ObjectID = 7 OR ObjectID IS NULL OR ObjectID = 0).
+                if (_dataObject.State != ObjectState.Persistent)
                 {
-                    // New Object or Template so include NULL and 0
+                    // New, edited or Template object so include its own ID, NULL and 0
                     _triggerWhereClause = string.Format("(ObjectID = {0} OR ObjectID IS NULL OR ObjectID = 0)",
                         _dataObject.ObjectID);
                 }

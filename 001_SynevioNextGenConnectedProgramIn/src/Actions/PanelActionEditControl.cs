@@ -87,8 +87,8 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client.Actions
         {
             get
             {
-                // Always returns Test, because nothing on this form lets the user choose the
-                // action.
+                // Always returns SendDateTime, because nothing on this form lets the user choose
+                // the action.
                 return SynevioPanelActions.SendDateTime;
             }
         }
