@@ -262,6 +262,7 @@ public class ClientTests
     [InlineData(false, SynevioZoneAlarmState.Normal, SynevioZoneSupervisionState.Normal, SynevioZoneActiveState.Secure, "_imageInputDisarmed1")]
     [InlineData(true, SynevioZoneAlarmState.Alarm, SynevioZoneSupervisionState.Normal, SynevioZoneActiveState.Secure, "_imageInputActive")]
     [InlineData(true, SynevioZoneAlarmState.Normal, SynevioZoneSupervisionState.Masked, SynevioZoneActiveState.Secure, "_imageInputSupervisionError1")]
+    [InlineData(true, SynevioZoneAlarmState.Normal, SynevioZoneSupervisionState.Fault, SynevioZoneActiveState.Secure, "_imageInputSupervisionError1")]
     [InlineData(true, SynevioZoneAlarmState.Normal, SynevioZoneSupervisionState.Normal, SynevioZoneActiveState.Active, "_imageInputActive")]
     [InlineData(true, SynevioZoneAlarmState.Normal, SynevioZoneSupervisionState.Normal, SynevioZoneActiveState.Secure, "_imageInputArmed1")]
     [InlineData(true, SynevioZoneAlarmState.Normal, SynevioZoneSupervisionState.Normal, SynevioZoneActiveState.Unknown, "_imageInputOffline1")]

@@ -58,6 +58,11 @@ public class ObjectsRulesTests
         var packet = TcSync.Logon("1234");
         packet.TcpSequenceNumber = 7;
         Assert.Equal("74-43-0A-07-01-31-32-33-34-B4", Hex(packet.GetPacketBytes()));
+
+        var bytes = packet.GetPacketBytes();
+        bytes[bytes.Length - 1] = 0x4B; // a wrong CRC is read back as it came
+        var received = new TcPacket(PacketType.Command) { Bytes = bytes };
+        Assert.Equal(("01-31-32-33-34", (byte)0x4B), (Hex(received.ParsePayLoad()), received.ParseCrc()));
     }
 
     [Theory]

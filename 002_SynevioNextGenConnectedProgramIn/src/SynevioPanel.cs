@@ -675,7 +675,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects
         {
             get
             {
-                if (FolderID != -1)
+                if (FolderID > 0)
                     return typeof(SoftwareHouse.NextGen.Common.SecurityObjects.HardwareFolder);
                 return null;
             }

@@ -343,11 +343,11 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects
                     return SynevioZoneMonitorState.Bypass;
                 if (ActiveState == SynevioZoneActiveState.Active)
                     return SynevioZoneMonitorState.Active;
-                if (ActiveState == SynevioZoneActiveState.Secure)
-                    return SynevioZoneMonitorState.Inactive;
                 if (SupervisionState == SynevioZoneSupervisionState.Fault || SupervisionState == SynevioZoneSupervisionState.FailedTest ||
                 ActiveState == SynevioZoneActiveState.Tampered || ActiveState == SynevioZoneActiveState.Short)
                     return SynevioZoneMonitorState.Supervision;
+                if (ActiveState == SynevioZoneActiveState.Secure)
+                    return SynevioZoneMonitorState.Inactive;
                 if (SupervisionState == SynevioZoneSupervisionState.Normal && ActiveState == SynevioZoneActiveState.Secure && AlarmState == SynevioZoneAlarmState.Normal)
                     return SynevioZoneMonitorState.Inactive;
                 return SynevioZoneMonitorState.Unknown;

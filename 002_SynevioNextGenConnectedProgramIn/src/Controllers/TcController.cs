@@ -509,7 +509,10 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Controllers
                         {
                             handler.ReceivePacket(buffer);
                         }
-                        desiredCallBacks.Add(buffer[4]);
+                        if (buffer[1] == 0x52)
+                        {
+                            desiredCallBacks.Add(buffer[4]);
+                        }
                         m += length;
 
                         if (data.Length == m)
@@ -688,7 +691,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Controllers
 
         public void GenerateAreaTextPackets()
         {
-            for (var i = 1; i <= SynevioDictionaries.ZoneCountCapacity[SynevioPanel.PanelType]; i += 4)
+            for (var i = 1; i <= SynevioDictionaries.AreaCountCapacity[SynevioPanel.PanelType]; i += 4)
             {
                 AddQueuePacket(TcSync.GetAreaText((byte)i, 4));
             }

@@ -84,16 +84,16 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol
 
             byte[] payLoad = new byte[len];
 
-            // Copies everything from index 5 to the end of Bytes.
-            Buffer.BlockCopy(Bytes, 5, payLoad, 0, len);
+            // Copies everything from index 4, after the sequence, up to the CRC.
+            Buffer.BlockCopy(Bytes, 4, payLoad, 0, len);
 
             return payLoad;
         }
 
         public byte ParseCrc()
         {
-            // Rebuilds the packet from the properties instead of reading Bytes.
-            byte[] raw = GetPacketBytes();
+            // The received CRC, the last byte of Bytes.
+            byte[] raw = Bytes;
             return raw[raw.Length - 1];
         }
 

@@ -10,6 +10,8 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol.PacketProce
     //19
     public class GetAreaDetailsPacketProcessor : GeneralPacketProcessor
     {
+        private static readonly object _createLock = new object();
+
         public GetAreaDetailsPacketProcessor(TcController controller, byte[] packetBytes)
             : base(controller, packetBytes)
         {
@@ -36,7 +38,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol.PacketProce
 
         private void CreateArea(int areaNumber, string areaName, SynevioPanel synevioPanel, int exitDelay, int entryDelay1, int entryDelay2, int secondEntry)
         {
-            lock (new object())
+            lock (_createLock)
             {
                 // Don't create area if already exists
                 if (string.IsNullOrEmpty(areaName))

@@ -10,6 +10,8 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol.PacketProce
     //18
     public class GetZoneDetailsPacketProcessor : GeneralPacketProcessor
     {
+        private static readonly object _createLock = new object();
+
         public GetZoneDetailsPacketProcessor(TcController controller, byte[] packetBytes)
             : base(controller, packetBytes)
         {
@@ -55,7 +57,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol.PacketProce
                 zoneName = string.Format("{0}.{1}-{2}", synevioPanel.ObjectID, zoneNumber, zoneName);
             }
 
-            lock (new object())
+            lock (_createLock)
             {
                 var existingZone = SynevioPePersistence.FindZoneByZoneNumberAndPanelId(zoneNumber, synevioPanel.ObjectID);
                 if (existingZone != null)

@@ -37,7 +37,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol.PacketProce
                 if (synevioZone == null)
                 {
                     Logger.Instance.Log(
-                        string.Format("Received Zone State for unknown zone {1} - {0}", zoneNumber, hardwareStateValue),
+                        string.Format("Received Zone State for unknown zone {0} - {1}", zoneNumber, hardwareStateValue),
                         Controller.SynevioPanel.Name);
                     return;
                 }
