@@ -1,7 +1,7 @@
 /*
  * Runs the driver as a Windows service whose life is tied to the CrossFireServerComponentFramework
  * service. OnStart goes on only if that service is running, and then a one-second timer retries
- * ConnectToServer until ClientServerConnection connects, after which StartProcess creates the
+ * ConnectToServer until ClientServerConnection connects and StartProcess has created the
  * ErrorLogger and the SynevioPeServerComponent. A thirty-second timer and the
  * LostServerCommunication event both lead to OnStop and Stop, and OnStop funnels into CleanUp.
  * Every entry point takes _lockObject, and because the Monitor lock is reentrant, ConnectToServer
@@ -46,7 +46,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
         ErrorLogger _traceLogger;
         /// <summary>
         /// Retries the connection every second from OnStart; ConnectToServer disposes it and sets
-        /// it to null once connected, so later attempts stop.
+        /// it to null once the driver has started, so later attempts stop.
         /// </summary>
         Timer _commTimer;
         /// <summary>
@@ -246,17 +246,18 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
                         if (ClientServerConnection.Instance.ConnectToServer())
                         {
                             ClientServerConnection.Instance.HeartBeat = true;
+                            ClientServerConnection.LostServerCommunication -= ClientServerConnection_LostServerCommunication;
                             ClientServerConnection.LostServerCommunication += ClientServerConnection_LostServerCommunication;
 
+                            this.StartProcess();
+
                             // Disposing the retry timer stops further connection attempts once the
-                            // server has answered.
-                            if (!ReferenceEquals(_commTimer, null))
+                            // driver has started; until then the next tick tries again.
+                            if (_loaded && !ReferenceEquals(_commTimer, null))
                             {
                                 _commTimer.Dispose();
                                 _commTimer = null;
                             }
-
-                            this.StartProcess();
                         }
                     }
                 }

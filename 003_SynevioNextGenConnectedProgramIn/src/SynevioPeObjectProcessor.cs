@@ -416,9 +416,9 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
         {
             Logger.Instance.Log(string.Format("{0}", SynevioReflection.GetCurrentMethod()), "Server ObjectProcessor");
             DataServiceCollection panels = ClientServerConnection.Instance.FindCollection(typeof(SynevioPanel), null, null) as DataServiceCollection;
+            TcControllers = new List<TcController>();
             if (panels != null)
             {
-                TcControllers = new List<TcController>();
                 foreach (SynevioPanel panel in panels)
                 {
                     Logger.Instance.Log(

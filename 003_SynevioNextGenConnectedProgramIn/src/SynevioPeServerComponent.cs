@@ -30,7 +30,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
                 _errorLogger.WriteLogEntry(
                         string.Format(
                             CultureInfo.InvariantCulture,
-                            "Connected to CrossFire Service",
+                            "Connected to CrossFire Service: {0}",
                             title));
                 _objectProcessor = new SynevioPeObjectProcessor();
                 _objectProcessor.Initialize();
@@ -44,6 +44,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
                 Console.WriteLine(ex.Message);
                 Console.WriteLine(ex.StackTrace);
                 Shutdown();
+                throw;
             }
         }
 
