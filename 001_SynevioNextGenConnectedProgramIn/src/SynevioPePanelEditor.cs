@@ -403,9 +403,9 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client
                 byte[] buffer = controller.EliteComm.ReadSocket();
 
                 // Allows up to three failed rounds. A reply shorter than 5 bytes counts a round and
-                // what arrives next is added to it; a reply whose second byte is not ACK counts one and triggers a resent
-                // logon and a fresh read after 500 ms. For example, non-ACK, non-ACK, ACK leaves
-                // answerReceived true on the third pass.
+                // what arrives next is added to it; a reply whose second byte is not ACK counts one
+                // and triggers a resent logon and a fresh read after 500 ms. For example, non-ACK,
+                // non-ACK, ACK leaves answerReceived true on the third pass.
                 int timeout = 0;
                 bool answerReceived = false;
                 while (timeout < 3 && !answerReceived)
