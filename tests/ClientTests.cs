@@ -163,8 +163,8 @@ public class ClientTests
 
     [Theory]
     [InlineData(typeof(SynevioPePanelClientComponent), typeof(SynevioPanel), typeof(PanelSyncExecutor), typeof(PanelEventArgs), "Sync")]
-    [InlineData(typeof(SynevioPeAreaClientComponent), typeof(SynevioArea), typeof(AreaRamExecutor), typeof(AreaEventArgs), "Arm")]
-    [InlineData(typeof(SynevioPeAreaClientComponent), typeof(SynevioArea), typeof(AreaDisramExecutor), typeof(AreaEventArgs), "Disarm")]
+    [InlineData(typeof(SynevioPeAreaClientComponent), typeof(SynevioArea), typeof(AreaArmExecutor), typeof(AreaEventArgs), "Arm")]
+    [InlineData(typeof(SynevioPeAreaClientComponent), typeof(SynevioArea), typeof(AreaDisarmExecutor), typeof(AreaEventArgs), "Disarm")]
     [InlineData(typeof(SynevioPeAreaClientComponent), typeof(SynevioArea), typeof(AreaResetExecutor), typeof(AreaEventArgs), "Reset")]
     [InlineData(typeof(SynevioPeZoneClientComponent), typeof(SynevioZone), typeof(ZoneOmitExecutor), typeof(ZoneEventArgs), "Omit")]
     public void ContextMenuCommandReachesCallbackWithItsAction(Type componentType, Type objectType, Type executorType, Type argsType, string action)

@@ -94,8 +94,8 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client.Components
             Executors.Add (typeof(AdminMonitorExecutor).FullName, new AdminMonitorExecutor());
 
             // add the Area specific operations as Client Component Executors
-            Executors.Add (typeof(AreaRamExecutor).FullName, new AreaRamExecutor());
-            Executors.Add (typeof(AreaDisramExecutor).FullName, new AreaDisramExecutor());
+            Executors.Add (typeof(AreaArmExecutor).FullName, new AreaArmExecutor());
+            Executors.Add (typeof(AreaDisarmExecutor).FullName, new AreaDisarmExecutor());
             Executors.Add (typeof(AreaResetExecutor).FullName, new AreaResetExecutor());
             Executors.Add (typeof(AreaGetDetailsExecutor).FullName, new AreaGetDetailsExecutor());
         }

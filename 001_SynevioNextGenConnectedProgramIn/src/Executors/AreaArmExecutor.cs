@@ -17,7 +17,7 @@ using SoftwareHouse.CrossFire.Common.Core;
 
 namespace Synevio.NextGenConnectedProgram.Intrusion.Client.Executors
 {
-    public class AreaRamExecutor : IExecutor
+    public class AreaArmExecutor : IExecutor
     {
         /// <summary>
         /// Set by the host through ClientComponent; while it is null, Execute sends nothing.

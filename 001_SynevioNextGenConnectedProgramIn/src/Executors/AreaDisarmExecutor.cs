@@ -15,7 +15,7 @@ using Synevio.NextGenConnectedProgram.Intrusion.Objects.Utils;
 
 namespace Synevio.NextGenConnectedProgram.Intrusion.Client.Executors
 {
-    public class AreaDisramExecutor : IExecutor
+    public class AreaDisarmExecutor : IExecutor
     {
         /// <summary>
         /// Set through ClientComponent; Execute sends nothing while it is null.
