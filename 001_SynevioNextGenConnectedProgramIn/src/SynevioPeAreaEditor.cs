@@ -71,7 +71,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client
                 // A new settings object is returned on every read, with the enabled checkbox
                 // greyed, partitions on and the copy, save-and-new and save-as-template buttons
                 // hidden.
-                var behavior = new ClientComponentFormBehavior
+                return new ClientComponentFormBehavior
                 {
                     EnabledCheckBoxEnabled = false,
                     PartitionEnabled = true,
@@ -82,8 +82,6 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client
                     ShowToolBar = true,
                     Sizable = true,
                 };
-
-                return behavior;
             }
         }
 

@@ -210,7 +210,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client
 
             try
             {
-                IPAddress ip = IPAddress.Parse(txtIpAddress.Text);
+                IPAddress.Parse(txtIpAddress.Text);
 
                 var r = new System.Text.RegularExpressions.Regex(@"\b(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\.(25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\b");
                 if (!r.IsMatch(txtIpAddress.Text))
@@ -225,18 +225,18 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client
 
                 // Looks up stored panels whose IPAddress equals the bound object's IpAddress
                 // value.
-                var passage = ClientServerConnection.Instance.FindCollection(typeof(SynevioPanel), "IPAddress = ?", _dataObject.IpAddress);
-                if (passage != null && ((IDataServiceCollection)passage).Count > 0)
+                var panelsWithAddress = ClientServerConnection.Instance.FindCollection(typeof(SynevioPanel), "IPAddress = ?", _dataObject.IpAddress);
+                if (panelsWithAddress != null && ((IDataServiceCollection)panelsWithAddress).Count > 0)
                 {
                     // A match counts as a duplicate when the edited object is persistent, or when
                     // the first match carries a different ObjectID.
-                    bool isECM = false;
+                    bool isDuplicate = false;
                     if (_dataObject.State == ObjectState.Persistent)
-                        isECM = true;
-                    else if (_dataObject.ObjectID != ((SynevioPanel)((IDataServiceCollection)passage)[0]).ObjectID)
-                        isECM = true;
+                        isDuplicate = true;
+                    else if (_dataObject.ObjectID != ((SynevioPanel)((IDataServiceCollection)panelsWithAddress)[0]).ObjectID)
+                        isDuplicate = true;
 
-                    if (isECM)
+                    if (isDuplicate)
                     {
                         if (txtIpAddress.FormErrorProvider != null)
                             txtIpAddress.FormErrorProvider.SetError(txtIpAddress, Resources.RSX_DuplicateIP);
@@ -406,13 +406,13 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client
                 // what arrives next is added to it; a reply whose second byte is not ACK counts one
                 // and triggers a resent logon and a fresh read after 500 ms. For example, non-ACK,
                 // non-ACK, ACK leaves answerReceived true on the third pass.
-                int timeout = 0;
+                int failedRounds = 0;
                 bool answerReceived = false;
-                while (timeout < 3 && !answerReceived)
+                while (failedRounds < 3 && !answerReceived)
                 {
                     if (buffer.Length < 5)
                     { 
-                        timeout++;/* Last Byte Not Yet Received*/ 
+                        failedRounds++;/* Last Byte Not Yet Received*/ 
                         buffer = buffer.Concat(controller.EliteComm.ReadSocket()).ToArray();
                     }
                     else
@@ -422,7 +422,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client
 
                         if (buffer[1] != (byte)Command.ACK)
                         {
-                            timeout++;
+                            failedRounds++;
                         }
                         else if (buffer[1] == (byte)Command.ACK)
                         {
@@ -449,7 +449,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client
                     }
                     else
                     {
-                        if (buffer[4] == 1)
+                        if (buffer[4] == (byte)Command.Logon)
                         {
                             MessageBox.Show(Resources.RSX_ConnectSuccess, Resources.RSX_WIN_TEST_CONNECTION, MessageBoxButtons.OK, MessageBoxIcon.Information);
                             btnTestConnection.Enabled = false;
@@ -498,12 +498,12 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client
             if (!crypto.SessionIvSet)
                 crypto.SetSessionIv();
 
-            var length = crypto.GetBlockLength(data.SubArray(1, 16));
+            var blockCount = crypto.GetBlockLength(data.SubArray(1, 16));
 
             PacketBuffer packet = PacketBuffer.New(255);
             packet.Add("t");
 
-            var buffer = crypto.GetDecryptedData(data.SubArray(1, length * 16));
+            var buffer = crypto.GetDecryptedData(data.SubArray(1, blockCount * 16));
             // The first four decrypted bytes are read big-endian on any host by reversing them
             // where BitConverter is little-endian; 00 00 01 02 gives 258.
             crypto.AesSequenceNumber = BitConverter.IsLittleEndian ? BitConverter.ToUInt32(buffer.SubArray(0, 4).Reverse().ToArray(), 0) : BitConverter.ToUInt32(buffer.SubArray(0, 4), 0);

@@ -66,7 +66,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client
             {
                 // Built anew on every read: the enabled checkbox is greyed, partitions are shown,
                 // and the copy, save-and-new and template buttons are hidden.
-                var behavior = new ClientComponentFormBehavior
+                return new ClientComponentFormBehavior
                 {
                     EnabledCheckBoxEnabled = false,
                     PartitionEnabled = true,
@@ -77,8 +77,6 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client
                     ShowToolBar = true,
                     Sizable = true,
                 };
-
-                return behavior;
             }
         }
 

@@ -48,16 +48,16 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client.Actions
             get
             {
                 _details = string.Empty;
-                SynevioArea _object = null;
+                SynevioArea area = null;
                 if (_action != null)
                 {
                     // Goes through Editor, which may build the control, so the name comes from the
                     // editor's current AreaID and not from TargetId.
-                    _object = ClientServerConnection.Instance.FindObject(typeof(SynevioArea), (Editor as AreaActionEditControl).AreaID) as SynevioArea;
+                    area = ClientServerConnection.Instance.FindObject(typeof(SynevioArea), (Editor as AreaActionEditControl).AreaID) as SynevioArea;
                 }
-                if (_object != null)
+                if (area != null)
                 {
-                    _details = _object.Name;
+                    _details = area.Name;
                 }
                 return _details;
             }

@@ -45,15 +45,15 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client.Actions
         {
             get {
                 _details = string.Empty;
-                SynevioPanel _object = null;
+                SynevioPanel panel = null;
                 if (_action != null) {
                     // Reading Editor builds the control if none exists yet, so Details reflects
                     // the control's current PanelID rather than the saved TargetId.
-                    _object = ClientServerConnection.Instance.FindObject(typeof(SynevioPanel), (Editor as PanelActionEditControl).PanelID) as SynevioPanel;
+                    panel = ClientServerConnection.Instance.FindObject(typeof(SynevioPanel), (Editor as PanelActionEditControl).PanelID) as SynevioPanel;
                 }
-                if (_object != null)
+                if (panel != null)
                 {
-                    _details = _object.Name;
+                    _details = panel.Name;
                 }
                 return _details;
             }

@@ -67,7 +67,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client.Actions
             }
         }
 
-        private void selectionControlPartition_AcceptHandler(object sender, EventArgs e)
+        private void selectionControlPanel_AcceptHandler(object sender, EventArgs e)
         {
             var panel = ClientServerConnection.Instance.FindObject(_selectionControlPanel.Value as ObjectKey) as SynevioPanel;
             if (panel != null)

@@ -55,7 +55,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client.Actions
             this._selectionControlPanel.StaticDisplayList = null;
             this._selectionControlPanel.TabIndex = 0;
             this._selectionControlPanel.ValidPropertyList = new string[0];
-            this._selectionControlPanel.AcceptHandler += new System.EventHandler(this.selectionControlPartition_AcceptHandler);
+            this._selectionControlPanel.AcceptHandler += new System.EventHandler(this.selectionControlPanel_AcceptHandler);
             // 
             // lblPanel
             // 

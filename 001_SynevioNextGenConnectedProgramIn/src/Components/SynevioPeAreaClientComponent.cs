@@ -11,6 +11,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Synevio.NextGenConnectedProgram.Intrusion.Client.Executors;
 using Synevio.NextGenConnectedProgram.Intrusion.Objects;
+using Synevio.NextGenConnectedProgram.Intrusion.Objects.SecurityObjects;
 using Synevio.NextGenConnectedProgram.Intrusion.Objects.Utils;
 using SoftwareHouse.CrossFire.Client.ClientComponentsFramework;
 using SoftwareHouse.CrossFire.Client.Core;
@@ -154,19 +155,19 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client.Components
                     // the violated one.
                     switch (stateEnumValue)
                     {
-                        case 0:
+                        case (int)SynevioAreaMonitorState.Disarmed:
                             return _imageIntrusionZoneDisarmed;
-                        case 1:
+                        case (int)SynevioAreaMonitorState.InExit:
                             return Properties.Resources.IntrusionZoneInExit;
-                        case 2:
+                        case (int)SynevioAreaMonitorState.InEntry:
                             return Properties.Resources.IntrusionZoneInEntry;
-                        case 3:
+                        case (int)SynevioAreaMonitorState.Armed:
                             return _imageIntrusionZoneArmed;
-                        case 4:
+                        case (int)SynevioAreaMonitorState.PartArmed:
                             return Properties.Resources.IntrusionZonePartArmed2;
-                        case 5:
+                        case (int)SynevioAreaMonitorState.InAlarm:
                             return _imageIntrusionZoneViolated;
-                        case 6:
+                        case (int)SynevioAreaMonitorState.Unknown:
                         // State 6 and any unlisted number, such as 9 or -1, map to the unknown
                         // image.
                         default:

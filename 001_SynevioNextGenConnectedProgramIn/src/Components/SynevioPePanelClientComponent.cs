@@ -11,6 +11,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Synevio.NextGenConnectedProgram.Intrusion.Client.Executors;
 using Synevio.NextGenConnectedProgram.Intrusion.Objects;
+using Synevio.NextGenConnectedProgram.Intrusion.Objects.SecurityObjects;
 using Synevio.NextGenConnectedProgram.Intrusion.Objects.Utils;
 using SoftwareHouse.CrossFire.Client.ClientComponentsFramework;
 using SoftwareHouse.CrossFire.Client.Core;
@@ -67,14 +68,12 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client.Components
             {
                 // A fresh object is built on each read, so changing one returned instance does not
                 // affect the next.
-                var behaviour = new ClientComponentFormBehavior
+                return new ClientComponentFormBehavior
                 {
                     ShowToolBar = true,
                     ShowDefaultControls = true,
                     Sizable = true
                 };
-
-                return behaviour;
             }
         }
         #endregion
@@ -170,19 +169,19 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client.Components
                     switch (stateEnumValue)
                     {
                         // "Unknown" 
-                        case 0:
+                        case (int)SynevioPanelMonitorState.Unknown:
                             return ImagePanelStateUnknown;
                         // "Disabled"
-                        case 1:
+                        case (int)SynevioPanelMonitorState.Disabled:
                             return ImagePanelDisabled;
                         // "Online"
-                        case 2:
+                        case (int)SynevioPanelMonitorState.Online:
                             return ImagePanelOnline1;
                         // "Downloaing"
-                        case 3:
+                        case (int)SynevioPanelMonitorState.Synchronizing:
                             return ImagePanelDownloadInProgress;
                         // "Offline"
-                        case 4 :
+                        case (int)SynevioPanelMonitorState.Offline:
                             return _imagePanelOffline1;
                         default:
                             // Numbers outside 0 to 4 share the unknown image with state 0.

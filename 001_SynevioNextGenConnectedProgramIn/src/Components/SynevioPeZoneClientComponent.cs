@@ -82,7 +82,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client.Components
         
         public override Image StateImage(int stateEnumValue, bool defaults)
         {
-            Image state = null;
+            Image image = null;
             // Retrieve the current state of the zone if we don't want defaults and there is only one zone selected
             if (defaults == false)
             {
@@ -90,19 +90,19 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Client.Components
                 // passed; only a single selection is resolved to its own live state.
                 if (this.DataObjects.Count == 1)
                 {
-                    SynevioZone obj = this.DataObjects[0] as SynevioZone;
-                    if (obj != null)
+                    SynevioZone zone = this.DataObjects[0] as SynevioZone;
+                    if (zone != null)
                     {
-                        stateEnumValue = (int)obj.MonitorState;
+                        stateEnumValue = (int)zone.MonitorState;
                     }
                 }
                 // A non-null image from the base class wins over the built-in defaults below.
-                state = base.StateImage(stateEnumValue, defaults);
-                if(state != null)
-                    return state;
+                image = base.StateImage(stateEnumValue, defaults);
+                if(image != null)
+                    return image;
             }
             // If no image was found in the database or defaults were requested switch between enum values to get defaults.
-            if (state == null || defaults == true)
+            if (image == null || defaults == true)
             {
                 // Reaching here means either defaults were requested or the base class had no
                 // image for the state.
