@@ -1,4 +1,4 @@
-// Jobs of part 001, the admin-client plug-in, against the platform stand-in: the panel editor's
+// The admin-client plug-in against the platform stand-in: the panel editor's
 // checks and cancelled save, context-menu commands reaching the server's callbacks, the action
 // configurations and the action engine running them, the editors' Test Connection and Triggers tab,
 // the zone's state images and the navigation tree's rules. Windows need Xvfb.
@@ -74,8 +74,8 @@ public class ClientTests
         }
     }
 
-    // Job 16 against the panel stand-in, with the panel's key and IV. The modal message box is read
-    // and closed as the start does.
+    // Test Connection against the panel stand-in, with the panel's key and IV. The modal message box
+    // is read and closed as the start does.
     [Theory]
     [InlineData("1234", "Connection to Host Established OK", false)]
     [InlineData("9999", "Communication okay logon failed", false)]
@@ -138,7 +138,7 @@ public class ClientTests
         return ((IPEndPoint)listener.LocalEndpoint).Port;
     }
 
-    // Job 17: each editor, as its component hands it out, binds the object to the grid on its
+    // Each editor, as its component hands it out, binds the object to the grid on its
     // Triggers tab.
     [Theory]
     [InlineData(typeof(SynevioPeAreaClientComponent), typeof(SynevioArea))]
@@ -219,7 +219,7 @@ public class ClientTests
         }
     }
 
-    // Job 14: the action engine runs the server action that AreaAction configured.
+    // The action engine runs the server action that AreaAction configured.
     [Fact]
     public void AreaActionRunByTheEngineArmsTheArea()
     {
