@@ -86,15 +86,15 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Controllers
             if (string.IsNullOrEmpty(args))
             {
                 // Fallback for old ACS configurations where the EventMessage was not set
-                var localPacket = new StringBuilder();
-                localPacket.Append("00"); // This byte is ignored
-                localPacket.Append("1");
-                localPacket.Append("1"); // Service Due on LCD screen (hardware panel)
-                localPacket.Append("0");
-                localPacket.Append("1"); // Power
-                localPacket.Append("0");
-                localPacket.Append("0"); // Alarm needs to be there, otherwise alarm sounds on hardware panel keypad gets triggered as well
-                args = localPacket.ToString();
+                var defaultMask = new StringBuilder();
+                defaultMask.Append("00"); // This byte is ignored
+                defaultMask.Append("1");
+                defaultMask.Append("1"); // Service Due on LCD screen (hardware panel)
+                defaultMask.Append("0");
+                defaultMask.Append("1"); // Power
+                defaultMask.Append("0");
+                defaultMask.Append("0"); // Alarm needs to be there, otherwise alarm sounds on hardware panel keypad gets triggered as well
+                args = defaultMask.ToString();
             }
 
             Logger.Instance.Log("Set Monitoring Mask to " + args, "SetEventMessages");
@@ -149,7 +149,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Controllers
             GenerateAreaStatePackets();
         }
 
-        private void ResetEliteCommAndQue()
+        private void ResetEliteCommAndQueue()
         {
             if (this.Queue?.Started ?? false)
             {
@@ -240,7 +240,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Controllers
             Logger.Instance.Log(SynevioReflection.GetCurrentMethod(), SynevioPanel.Name);
             // Stop the supervision timer
             _supervisionTimer.Stop();
-            ResetEliteCommAndQue();
+            ResetEliteCommAndQueue();
             SetPanelCommunicationState(SynevioPanelCommunicationState.Offline);
         }
 
@@ -352,7 +352,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Controllers
             if (!SynevioPanel.Enabled)
             {
                 _supervisionTimer.Stop();
-                ResetEliteCommAndQue();
+                ResetEliteCommAndQueue();
                 return;
             }
             var procTimeExceed = Queue.CurrentState == QueueState.Processing && Queue.ProcessingTime() > 2;
@@ -430,7 +430,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Controllers
                     Crypto.SetSessionIv();
                 }
 
-                var op = Crypto.GetBlockLength(StringUtils.SubArray(data, 1, 16));
+                var blockCount = Crypto.GetBlockLength(StringUtils.SubArray(data, 1, 16));
 
                 try
                 {
@@ -438,11 +438,11 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Controllers
                     var i = 0;
                     while (loop)
                     {
-                        op = Crypto.GetBlockLength(StringUtils.SubArray(data, ++i, 16));
+                        blockCount = Crypto.GetBlockLength(StringUtils.SubArray(data, ++i, 16));
                         var buffer = PacketBuffer.New(255);
                         buffer.Add("t"); // Add the new identifier header
 
-                        var result = Crypto.GetDecryptedData(StringUtils.SubArray(data, i, op * 16));
+                        var result = Crypto.GetDecryptedData(StringUtils.SubArray(data, i, blockCount * 16));
                         Crypto.AesSequenceNumber =
                             BitConverter.IsLittleEndian
                                 ? BitConverter.ToUInt32(StringUtils.SubArray(result, 0, 4).Reverse().ToArray(), 0)
@@ -455,12 +455,12 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Controllers
                             handler.ReceivePacket(result);
                         }
 
-                        if (result[1] == 0x52)
+                        if (result[1] == (byte)PacketType.Response)
                         {
                             desiredCallBacks.Add(result[4]);
                         }
 
-                        i += op * 16;
+                        i += blockCount * 16;
                         if (data.Length <= i)
                         {
                             loop = false;
@@ -481,21 +481,20 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Controllers
                 try
                 {
                     var loop = true;
-                    var m = 0;
+                    var offset = 0;
 
                     while (loop)
                     {
-                        if (data.Length - m < 5)
+                        if (data.Length - offset < 5)
                         {
                             Logger.Instance.Log("Received truncated packet: " + BitConverter.ToString(data),
                                 SynevioPanel.ObjectID.ToString());
                             return (int)TcControllerReturnType.ConnectionError;
                         }
 
-                        int length =
-                            Convert.ToInt32(data.ElementAt(m + 2));
+                        int length = data.ElementAt(offset + 2);
 
-                        if (length < 5 || length > data.Length - m)
+                        if (length < 5 || length > data.Length - offset)
                         {
                             Logger.Instance.Log("Received packet with invalid length: " + BitConverter.ToString(data),
                                 SynevioPanel.ObjectID.ToString());
@@ -503,19 +502,19 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Controllers
                         }
 
                         var buffer = new byte[length];
-                        Buffer.BlockCopy(data, m, buffer, 0, length);
+                        Buffer.BlockCopy(data, offset, buffer, 0, length);
 
                         foreach (var handler in MessageHandlers)
                         {
                             handler.ReceivePacket(buffer);
                         }
-                        if (buffer[1] == 0x52)
+                        if (buffer[1] == (byte)PacketType.Response)
                         {
                             desiredCallBacks.Add(buffer[4]);
                         }
-                        m += length;
+                        offset += length;
 
-                        if (data.Length == m)
+                        if (data.Length == offset)
                         {
                             loop = false;
                         }
@@ -531,7 +530,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Controllers
             else
             {
                 //Single Packet
-                if (data[1] == 0x52)
+                if (data[1] == (byte)PacketType.Response)
                 {
                     desiredCallBacks.Add(data[4]);
                 }
@@ -541,9 +540,9 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Controllers
                 }
             }
 
-            if (type != 0x01)
+            if (type != (byte)Command.Logon)
             {
-                if (desiredCallBacks.Any(c => c == 0x01))
+                if (desiredCallBacks.Any(c => c == (byte)Command.Logon))
                 {
                     return (int)TcControllerReturnType.LogonNeeded;
                 }
@@ -601,13 +600,13 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Controllers
         [MethodImpl(MethodImplOptions.Synchronized)]
         public byte AddQueuePacket(TcPacket tcPacket)
         {
-            byte callback;
+            byte sequenceNumber;
             lock (_queueLock)
             {
-                callback = Queue.AddPacket(tcPacket);
+                sequenceNumber = Queue.AddPacket(tcPacket);
             }
 
-            return callback;
+            return sequenceNumber;
         }
 
         public void AddLogQueuePacket()

@@ -46,11 +46,11 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol
 
         public virtual byte[] GetPacketBytesForAes()
         {
-            PacketBuffer buffer2 = PacketBuffer.New(255);
-            buffer2.Add(this.Type);
-            buffer2.Add(Convert.ToByte(this.PayLoad.Length + 5));
-            buffer2.Add(this.TcpSequenceNumber);
-            buffer2.Add(this.PayLoad);
+            PacketBuffer aesBuffer = PacketBuffer.New(255);
+            aesBuffer.Add(this.Type);
+            aesBuffer.Add(Convert.ToByte(this.PayLoad.Length + 5));
+            aesBuffer.Add(this.TcpSequenceNumber);
+            aesBuffer.Add(this.PayLoad);
 
 
             PacketBuffer buffer = PacketBuffer.New(255);
@@ -62,9 +62,9 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol
 
             // The CRC is taken over the marker-prefixed form although the returned bytes omit the
             // marker, so a checker must add the marker back before comparing.
-            buffer2.Add(CheckSum.CalcCrc8(buffer.GetData()));
+            aesBuffer.Add(CheckSum.CalcCrc8(buffer.GetData()));
 
-            return buffer2.GetData();
+            return aesBuffer.GetData();
         }
 
         public byte ParsePacketLength()
@@ -101,13 +101,13 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol
         {
             switch (type)
             {
-                case 0x43: return 'C';
+                case (byte)PacketType.Command: return 'C';
 
-                case 0x52: return 'R';
+                case (byte)PacketType.Response: return 'R';
 
-                case 0x4D: return 'M';
+                case (byte)PacketType.Unsolicited: return 'M';
 
-                case 0x63: return 'X';
+                case (byte)PacketType.Control: return 'X';
 
                 default: return '?';
             }

@@ -27,7 +27,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol.Formatters
                     }
                 case PacketType.Command:
                     {
-                        if (packet[4] != 0x01)
+                        if (packet[4] != (byte)Command.Logon)
                         {
                             sb.Append(GetHexArgs(packet));
                         }

@@ -112,12 +112,12 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol.Implementat
 
         public static TcPacket SetDateTime(byte[] dateTimeBytes)
         {
-            var logonPacket = new TcPacket(PacketType.Command);
+            var setDateTimePacket = new TcPacket(PacketType.Command);
             var buffer = PacketBuffer.New();
             buffer.Add(Command.SetDateTime);
             buffer.Add(dateTimeBytes);
-            logonPacket.PayLoad = buffer.GetData();
-            return logonPacket;
+            setDateTimePacket.PayLoad = buffer.GetData();
+            return setDateTimePacket;
         }
       
 

@@ -18,8 +18,8 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol.PacketProce
             try
             {
                 var logEventSize = SynevioDictionaries.LogEventByteSize[Controller.SynevioPanel.PanelType];
-                var number = Controller.Queue.GetStatePairValue(PacketBytes[3]);
-                if (number == -1)
+                var logIndex = Controller.Queue.GetStatePairValue(PacketBytes[3]);
+                if (logIndex == -1)
                 {
                     throw new Exception(string.Format("Packet Sequence Number {0} not found", PacketBytes[3]));
                 }
@@ -27,7 +27,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol.PacketProce
                 var synevioEventByteLists = TcTextSplitter.GetItemBytes(logEventSize, PacketBytes);
                 foreach (var synevioEventByteList in synevioEventByteLists)
                 {
-                    var logEvent = new SynevioLogEvent(synevioEventByteList, Controller.LogParser) {Index = number++};
+                    var logEvent = new SynevioLogEvent(synevioEventByteList, Controller.LogParser) {Index = logIndex++};
 
                     Logger.Instance.Log(
                         string.Format("[RAWLOG] {0} - {1}", BitConverter.ToString(synevioEventByteList),

@@ -21,8 +21,8 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol.PacketProce
         {
             try
             {
-                var number = Controller.Queue.GetStatePairValue(PacketBytes[3]);
-                if (number == -1)
+                var zoneNumber = Controller.Queue.GetStatePairValue(PacketBytes[3]);
+                if (zoneNumber == -1)
                 {
                     throw new Exception(string.Format("Zone Number {0} not found for retrieving TextPair",
                                                       PacketBytes[3]));
@@ -36,7 +36,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol.PacketProce
                 }
                 var textStartPosition = 6 + SynevioDictionaries.AreaByteSize[Controller.SynevioPanel.PanelType];
                 var zoneName = LcdKeymapProvider.GetLcdText(PacketBytes, textStartPosition, 32);
-                CreateZone(number, zoneName, Controller.SynevioPanel, zoneType);
+                CreateZone(zoneNumber, zoneName, Controller.SynevioPanel, zoneType);
                 Controller.Queue.RemoveStatePair(PacketBytes[3]);
             }
             catch (Exception)

@@ -15,8 +15,8 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol.PacketProce
         {
             try
             {
-                var readingsFqCounter = Controller.Queue.GetStatePairValue(PacketBytes[3]); 
-                if (readingsFqCounter == -1)
+                var startZoneNumber = Controller.Queue.GetStatePairValue(PacketBytes[3]); 
+                if (startZoneNumber == -1)
                 {
                     throw new Exception(
                         string.Format("Zone Number {0} not found for retrieving TextPair", PacketBytes[3]));
@@ -24,7 +24,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol.PacketProce
                
                 Controller.Queue.RemoveStatePair(PacketBytes[3]);
 
-                var zoneNumber = readingsFqCounter;
+                var zoneNumber = startZoneNumber;
                 var count = PacketBytes[2] - 6;
                 for (var i = 0; i < count; i++)
                 {

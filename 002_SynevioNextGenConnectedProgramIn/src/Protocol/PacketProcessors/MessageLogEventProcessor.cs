@@ -25,9 +25,9 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol.PacketProce
                 var synevioEventBytes = new byte[PacketBytes.Length - 6];
                 Buffer.BlockCopy(PacketBytes, 5, synevioEventBytes, 0, synevioEventBytes.Length);
 
-                var SynevioLogEvent = new SynevioLogEvent(synevioEventBytes, Controller.LogParser);
+                var logEvent = new SynevioLogEvent(synevioEventBytes, Controller.LogParser);
                 Logger.Instance.Log(
-                    string.Format("[LOG__EV] {0}", LogFormatter.GetReadableMessage(SynevioLogEvent)), Controller.SynevioPanel.Name);
+                    string.Format("[LOG__EV] {0}", LogFormatter.GetReadableMessage(logEvent)), Controller.SynevioPanel.Name);
 
                 switch (PacketBytes[5])
                 {

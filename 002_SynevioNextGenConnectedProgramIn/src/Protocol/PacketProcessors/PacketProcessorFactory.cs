@@ -7,9 +7,9 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.Protocol.PacketProce
     {
         public static IPacketProcessor GetPacketProcessor(TcController controller, byte[] packetBytes)
         {
-            var responseType = packetBytes[1];
+            var packetType = packetBytes[1];
 
-            switch (responseType)
+            switch (packetType)
             {
                 case (byte)PacketType.Unsolicited:
                     {
