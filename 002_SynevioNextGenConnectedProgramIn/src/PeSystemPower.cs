@@ -22,29 +22,23 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects
         public static float GetSystemVoltage(string value)
         {
             byte[] values = HexUtils.StringToByteArray(value);
-            var v0 = values[0];
-            var v1 = values[1];
-            return 13.7f + (v1 - v0) * 0.07f;
+            return 13.7f + (values[1] - values[0]) * 0.07f;
         }
 
         public static float GetBatteryVoltage(string value)
         {
             byte[] values = HexUtils.StringToByteArray(value);
-            var v0 = values[0];
-            var v1 = values[2];
-            return 13.7f + (v1 - v0) * 0.07f;
+            return 13.7f + (values[2] - values[0]) * 0.07f;
         }
         public static float GetSystemCurrent(string value)
         {
             byte[] values = HexUtils.StringToByteArray(value);
-            var v3 = values[3];
-            return v3 * 9;
+            return values[3] * 9;
         }
         public static float GetBatteryChargingCurrent(string value)
         {
             byte[] values = HexUtils.StringToByteArray(value);
-            var v4 = values[4];
-            return v4 * 9;
+            return values[4] * 9;
         }
     }
 }

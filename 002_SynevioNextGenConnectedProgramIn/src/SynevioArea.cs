@@ -31,21 +31,21 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects
     {
         protected override void Initialize(bool loadContainer)
         {
-            if (!(State == ObjectState.Anonymous))
+            if (State != ObjectState.Anonymous)
             {
                 if (loadContainer)
                 {
                     try
                     {
-                        var iDSC = ClientServerConnection.Instance.FindCollection(typeof(ActionItem), "SourceID = ? and SourceType = ?", new object[] { (Int32)ObjectKey.Values[0], ObjectKey.ClassType.FullName }) as IDataServiceCollection;
-                        if (iDSC != null)
+                        var actionItems = ClientServerConnection.Instance.FindCollection(typeof(ActionItem), "SourceID = ? and SourceType = ?", new object[] { (Int32)ObjectKey.Values[0], ObjectKey.ClassType.FullName }) as IDataServiceCollection;
+                        if (actionItems != null)
                         {
-                            iDSC.LoadContainerOnEnumeration = false;
-                            foreach (IDataServiceObject ido in iDSC)
+                            actionItems.LoadContainerOnEnumeration = false;
+                            foreach (IDataServiceObject actionItem in actionItems)
                             {
-                                Container.Add(ido);
+                                Container.Add(actionItem);
                             }
-                            iDSC.Dispose();
+                            actionItems.Dispose();
                         }
                     }
                     catch (ArgumentException e)
@@ -64,15 +64,15 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects
         protected override void Delete()
         {
             //find all the ActionItem for this object and mark then for deletion.
-            var iDSC = ClientServerConnection.Instance.FindCollection(typeof(ActionItem), "SourceID = ? and SourceType = ?", new object[] { (Int32)ObjectKey.Values[0], ObjectKey.ClassType.FullName }) as IDataServiceCollection;
-            if (iDSC != null)
+            var actionItems = ClientServerConnection.Instance.FindCollection(typeof(ActionItem), "SourceID = ? and SourceType = ?", new object[] { (Int32)ObjectKey.Values[0], ObjectKey.ClassType.FullName }) as IDataServiceCollection;
+            if (actionItems != null)
             {
-                foreach (DataServiceObject dso in iDSC)
+                foreach (DataServiceObject actionItem in actionItems)
                 {
-                    dso.MarkForDeletion = true;
-                    Container.Add(dso);
+                    actionItem.MarkForDeletion = true;
+                    Container.Add(actionItem);
                 }
-                iDSC.Dispose();
+                actionItems.Dispose();
             }
             base.Delete();
         }
@@ -95,7 +95,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects
                 }
                 else
                 {
-                    return new Guid("00000000000000000000000000000000");
+                    return Guid.Empty;
                 }
             }
             set
@@ -247,8 +247,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects
         {
             get
             {
-                var tmp = (byte[])this["AreaFlagBitmap"];
-                return tmp;
+                return (byte[])this["AreaFlagBitmap"];
             }
             set
             {

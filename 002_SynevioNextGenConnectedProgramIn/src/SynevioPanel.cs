@@ -40,8 +40,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects
             if (panels.Count == 0)
                 return null;
 
-            var panel = panels[0] as SynevioPanel;
-            return panel;
+            return panels[0] as SynevioPanel;
         } 
 
         #endregion
@@ -89,18 +88,18 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects
             {
                 try
                 {
-                    var ac = ClientServerConnection.Instance.FindCollection(typeof (ActionItem),
+                    var actionItems = ClientServerConnection.Instance.FindCollection(typeof (ActionItem),
                         "SourceID = ? and SourceType = ?",
                         new object[] {(int) (ObjectKey.Values[0]), ObjectKey.ClassType.FullName}) as IDataServiceCollection;
 
-                    if (ac != null)
+                    if (actionItems != null)
                     {
-                        ac.LoadContainerOnEnumeration = false;
-                        foreach (var o in ac)
+                        actionItems.LoadContainerOnEnumeration = false;
+                        foreach (var o in actionItems)
                         {
                             result.Add(o as ActionItem);
                         }
-                        ac.Dispose();
+                        actionItems.Dispose();
                     }
                 }
                 catch (Exception)
@@ -136,36 +135,36 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects
                             actionItems.Dispose();
                         }
 
-                        var all = ClientServerConnection.Instance.FindCollection(typeof (SynevioArea),
+                        var areas = ClientServerConnection.Instance.FindCollection(typeof (SynevioArea),
                             "PanelId = ?", ObjectID) as IDataServiceCollection;
 
-                        if (all != null && all.Count > 0)
+                        if (areas != null && areas.Count > 0)
                         {
-                            foreach (var o in all)
+                            foreach (var o in areas)
                             {
                                 Container.Add(o);
                             }
-                            all.Dispose();
+                            areas.Dispose();
                         }
-                        var all2 = ClientServerConnection.Instance.FindCollection(typeof(SynevioZone),
+                        var zones = ClientServerConnection.Instance.FindCollection(typeof(SynevioZone),
                             "PanelId = ?", ObjectID) as IDataServiceCollection;
 
-                        if (all2 != null && all2.Count > 0)
+                        if (zones != null && zones.Count > 0)
                         {
-                            foreach (var o in all2)
+                            foreach (var o in zones)
                             {
                                 Container.Add(o);
                             }
-                            all2.Dispose();
+                            zones.Dispose();
                         }
                     }
-                    catch (ArgumentException v)
+                    catch (ArgumentException ex)
                     {
-                        Utils.Logger.Instance.Log(v.Message, ObjectID.ToString());
+                        Utils.Logger.Instance.Log(ex.Message, ObjectID.ToString());
                     }
-                    catch (DataServiceException d)
+                    catch (DataServiceException ex)
                     {
-                        Utils.Logger.Instance.Log(d.Message, ObjectID.ToString());
+                        Utils.Logger.Instance.Log(ex.Message, ObjectID.ToString());
                     }
                 }
             }
@@ -192,17 +191,17 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects
 
 
             //get child objects
-            var partitions = ClientServerConnection.Instance.FindCollection(typeof(SynevioArea),
+            var areas = ClientServerConnection.Instance.FindCollection(typeof(SynevioArea),
                 "PanelId=?", ObjectID) as DataServiceCollection;
 
-            if (partitions != null)
+            if (areas != null)
             {
-                foreach (DataServiceObject p in partitions)
+                foreach (DataServiceObject p in areas)
                 {
                     p.MarkForDeletion = true;
                     Container.Add(p);
                 }
-                partitions.Dispose();
+                areas.Dispose();
             }
 
             var zones = ClientServerConnection.Instance.FindCollection(typeof(SynevioZone),
@@ -579,8 +578,8 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects
             get { return EventMessages.Substring(6, 1).Equals("1"); }
             set
             {
-                var flag = value ? "1" : "0";
-                EventMessages = EventMessages.Substring(0, 6) + flag + EventMessages.Substring(7);
+                var zoneEventBit = value ? "1" : "0";
+                EventMessages = EventMessages.Substring(0, 6) + zoneEventBit + EventMessages.Substring(7);
             }
         }
 

@@ -41,7 +41,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects
             get
             {
                 object val = this["GUID"];
-                return val == null ? new System.Guid("00000000000000000000000000000000") : (System.Guid)val;
+                return val == null ? System.Guid.Empty : (System.Guid)val;
             }
             set
             {
@@ -231,8 +231,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects
                 object val = this["ZoneType"];
                 if (val == null)
                     val = 0;
-                var lookup = (int)val;
-                return SynevioDictionaries.ZoneTypeDictionary[lookup];
+                return SynevioDictionaries.ZoneTypeDictionary[(int)val];
             }
         }
         #endregion
@@ -528,7 +527,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects
 				foreach (DataServiceObject actionItem in actionItemCollection)
 				{
 					actionItem.MarkForDeletion = true;
-					Container.Add((IDataServiceObject)actionItem);
+					Container.Add(actionItem);
 				}
 
 				actionItemCollection.Dispose();

@@ -24,10 +24,10 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Objects.ObjectStates
         /// <summary>
         /// Updates some panel details.
         /// </summary>
-        /// <param name="SynevioPanel">
+        /// <param name="synevioPanel">
         /// The panel.
         /// </param>
         void PanelDetailsChanged(
-            SynevioPanel SynevioPanel);
+            SynevioPanel synevioPanel);
     }
 }

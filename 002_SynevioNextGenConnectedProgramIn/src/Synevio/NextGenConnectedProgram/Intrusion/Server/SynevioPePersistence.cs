@@ -74,32 +74,26 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
 
         internal static bool IsZoneNameUnique(string name, int panelId, int zoneNumber)
         {
-            var obj = ClientServerConnection.Instance.FindObject(typeof(SynevioZone), "Name = ?", new object[] { name }) as SynevioZone;
-            var zone = obj ?? null;
+            var zone = ClientServerConnection.Instance.FindObject(typeof(SynevioZone), "Name = ?", new object[] { name }) as SynevioZone;
 
             return zone == null || (zone.PanelID == panelId && zone.ZoneNumber == zoneNumber);
         }
 
         internal static bool IsAreaNameUnique(string name, int panelId, int areaNumber)
         {
-            var obj = ClientServerConnection.Instance.FindObject(typeof(SynevioArea), "Name = ?", new object[] { name }) as SynevioArea;
-            var area = obj ?? null;
+            var area = ClientServerConnection.Instance.FindObject(typeof(SynevioArea), "Name = ?", new object[] { name }) as SynevioArea;
 
             return area == null || (area.PanelID == panelId && area.AreaNumber == areaNumber);
         }
 
         public static SynevioArea FindAreaByAreaNumberAndPanelId(int areaNumber, int panelId)
         {
-            var obj = ClientServerConnection.Instance.FindObject(typeof(SynevioArea), "AreaNumber = ? and PanelID = ?", new object[] { areaNumber, panelId }) as SynevioArea;
-
-            return obj ?? null;
+            return ClientServerConnection.Instance.FindObject(typeof(SynevioArea), "AreaNumber = ? and PanelID = ?", new object[] { areaNumber, panelId }) as SynevioArea;
         }
 
         public static SynevioZone FindZoneByZoneNumberAndPanelId(int zoneNumber, int panelId)
         {
-            var obj = ClientServerConnection.Instance.FindObject(typeof(SynevioZone), "ZoneNumber = ? and PanelID = ?", new object[] { zoneNumber, panelId }) as SynevioZone;
-
-            return obj ?? null;
+            return ClientServerConnection.Instance.FindObject(typeof(SynevioZone), "ZoneNumber = ? and PanelID = ?", new object[] { zoneNumber, panelId }) as SynevioZone;
         }
     }
 }
