@@ -73,12 +73,12 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
                 {
                     Logger.Instance.Logging = true;
 
-                    string debugLog = ConfigurationManager.AppSettings["LaunchDebugger"];
+                    string launchDebugger = ConfigurationManager.AppSettings["LaunchDebugger"];
                     string loggerEnabled = ConfigurationManager.AppSettings["Logging"];
 
                     // Only the exact value "1" turns these settings on; a missing key, "true" or
                     // "0" leaves them off.
-                    if (!string.IsNullOrEmpty(debugLog) && debugLog.Equals("1"))
+                    if (!string.IsNullOrEmpty(launchDebugger) && launchDebugger.Equals("1"))
                     {
                         Debugger.Launch();
                     }
@@ -237,7 +237,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
             // timer to try again one second later.
             lock (_lockObject)
             {
-                Logger.Instance.Log(string.Format(SynevioReflection.GetCurrentMethod()), "ServerComponent");
+                Logger.Instance.Log(SynevioReflection.GetCurrentMethod(), "ServerComponent");
 
                 try
                 {
@@ -279,7 +279,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
                 {
                     Logger.Instance.Log(SynevioReflection.GetCurrentMethod(), "ServerComponent");
 
-                    bool crossFireServerRunning = false;
+                    bool crossFireServerNotRunning = false;
 
                     // Check if CrossFire Server is running or not
                     foreach (ServiceController service in ServiceController.GetServices())
@@ -295,13 +295,13 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
                             }
                             else
                             {
-                                crossFireServerRunning = true;
+                                crossFireServerNotRunning = true;
                                 break;
                             }
                         }
                     }
 
-                    if (crossFireServerRunning)
+                    if (crossFireServerNotRunning)
                     {
                         OnStop();
                         Stop();

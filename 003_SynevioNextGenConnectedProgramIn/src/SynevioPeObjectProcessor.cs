@@ -82,9 +82,9 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
         private void PanelChanging(object sender, EventArgs e)
         {
             var panel = sender as SynevioPanel;
-            if (e is ObjectChangingEventArgs a)
+            if (e is ObjectChangingEventArgs args)
             {
-                foreach (var prop in a.ChangedProperties)
+                foreach (var prop in args.ChangedProperties)
                 {
                     Logger.Instance.Log(
                         string.Format("{0} changed from {1} to {2}", prop.Property, prop.OldValue, prop.NewValue),
@@ -101,18 +101,18 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
             if (panel == null) return;
             try
             {
-                var a = e as ObjectChangedEventArgs;
+                var args = e as ObjectChangedEventArgs;
                 var restartCommunications = false;
-                if (a != null)
+                if (args != null)
                 {
-                    foreach (var prop in a.ChangedProperties)
+                    foreach (var prop in args.ChangedProperties)
                     {
                         Logger.Instance.Log(
                             string.Format("{0} changed from {1} to {2}", prop.Property, prop.OldValue, prop.NewValue),
                             panel.Name);
                     }
                 }
-                if (a != null && a.Contains("Enabled"))
+                if (args != null && args.Contains("Enabled"))
                 {
                     Logger.Instance.Log(
                         string.Format("[ENABLED] changed for panel {0}. Current memory state {1}", panel.Name,
@@ -134,12 +134,12 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
                     }
                 }
 
-                if (a != null && a.Contains("EventMessages"))
+                if (args != null && args.Contains("EventMessages"))
                 {
                     var ctrl = GetController(panel.ObjectID);
                     ctrl.AddQueuePacket(ctrl.GetMonitoringConfigPacket(ctrl.SynevioPanel.EventMessages));
                 }
-                if (a != null && (a.Contains("KeepAlive") || a.Contains("DateTimeSyncInterval")))
+                if (args != null && (args.Contains("KeepAlive") || args.Contains("DateTimeSyncInterval")))
                 {
                     Logger.Instance.Log("Comms option changed for panel " + panel.Name + " - Restarting panel comms",
                         "Server ObjectProcessor");
@@ -147,11 +147,11 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
                 }
                 if (!restartCommunications) return;
                 RemoveController(panel.ObjectID);
-                var ctrl1 = new TcController(
+                var controller = new TcController(
                     ClientServerConnection.Instance.FindObject(typeof(SynevioPanel), panel.ObjectID) as
                         SynevioPanel);
-                TcControllers.Add(ctrl1);
-                ctrl1.StartCommunications();
+                TcControllers.Add(controller);
+                controller.StartCommunications();
             }
             catch (Exception exp)
             {
@@ -200,7 +200,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
             try
             {
                 Logger.Instance.Log("HandlePanelCommand - " + panel.Name, "Server ObjectProcessor");
-                var ctrl = TcControllers.FirstOrDefault(ctrl1 => ctrl1.SynevioPanel.ObjectID == panel.ObjectID);
+                var ctrl = TcControllers.FirstOrDefault(c => c.SynevioPanel.ObjectID == panel.ObjectID);
                 if (ctrl == null)
                 {
                     Logger.Instance.Log("HandlePanelCommand - Controller not found", "Server ObjectProcessor");
@@ -246,7 +246,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
                 Logger.Instance.Log("HandleKeypadCommand - Panel object or EventArgs were NULL", "Server ObjectProcessor");
                 return;
             }
-            var ctrl = TcControllers.FirstOrDefault(ctrl1 => ctrl1.SynevioPanel.ObjectID == panel.ObjectID);
+            var ctrl = TcControllers.FirstOrDefault(c => c.SynevioPanel.ObjectID == panel.ObjectID);
             if (ctrl == null)
             {
                 Logger.Instance.Log("HandleKeypadCommand - Controller not found", "Server ObjectProcessor");
@@ -316,7 +316,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
             try
             {
 
-                var ctrl = TcControllers.FirstOrDefault(ctrl1 => ctrl1.SynevioPanel.ObjectID == area.PanelID);
+                var ctrl = TcControllers.FirstOrDefault(c => c.SynevioPanel.ObjectID == area.PanelID);
                 if (ctrl == null)
                 {
                     Logger.Instance.Log("HandleAreaCommand - Controller not found", "Server ObjectProcessor");
@@ -328,7 +328,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
                 switch (e.Action)
                 {
                     case SynevioAreaActions.Arm:
-                        packet = TcCommands.ArmArea(0, areaNumber);
+                        packet = TcCommands.ArmArea((byte)AreaArmType.FullArm, areaNumber);
                         new Thread(new DelayedPacket(ctrl, TcSync.GetAreaFlags(0, 24), area.ExitDelay + 5).Start).Start();
                         break;
                     case SynevioAreaActions.Disarm:
@@ -340,7 +340,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
                         new Thread(new DelayedPacket(ctrl, TcSync.GetAreaFlags(0, 24), 5).Start).Start();
                         break;
                     case SynevioAreaActions.PartArm:
-                        packet = TcCommands.ArmArea(0, areaNumber);
+                        packet = TcCommands.ArmArea((byte)AreaArmType.FullArm, areaNumber);
                         break;
                     case SynevioAreaActions.GetDetails:
                         packet = TcSync.GetAreaDetails((byte) area.AreaNumber);
@@ -372,7 +372,7 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
             }
             try
             {
-                var ctrl = TcControllers.FirstOrDefault(ctrl1 => ctrl1.SynevioPanel.ObjectID == zone.PanelID);
+                var ctrl = TcControllers.FirstOrDefault(c => c.SynevioPanel.ObjectID == zone.PanelID);
                 if (ctrl == null)
                 {
                     Logger.Instance.Log("HandleZoneCommand  - Controller not found", "Server ObjectProcessor");
@@ -520,11 +520,11 @@ namespace Synevio.NextGenConnectedProgram.Intrusion.Server
             controller.StartCommunications();
         }
 
-        TcController GetController(int controllerId)
+        TcController GetController(int panelObjectId)
         {
             foreach (TcController controller in TcControllers)
             {
-                if (controller.SynevioPanel.ObjectID == controllerId)
+                if (controller.SynevioPanel.ObjectID == panelObjectId)
                 {
                     return controller;
                 }
