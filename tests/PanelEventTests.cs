@@ -1,4 +1,4 @@
-// Panel events and comms supervision (issue 5 jobs) through the server component against the
+// Panel events and comms supervision through the server component against the
 // panel stand-in: zone, area and log events, keep-alive and time sync, loss and return, AES.
 using System;
 using System.Linq;

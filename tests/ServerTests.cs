@@ -1,4 +1,4 @@
-// Jobs of part 003, the server: SynevioPeServerComponent and its object processor, driven through
+// The server: SynevioPeServerComponent and its object processor, driven through
 // the platform stand-in's store and "Notify" requests, against the panel stand-in.
 using System;
 using System.Linq;
